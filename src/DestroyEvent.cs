@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DestroyEvent : MonoBehaviour
+{
+    /// <summary>
+    /// Only deactivates the object; it is not destroyed.
+    /// </summary>
+    public void DestroyMe()
+    {
+        base.gameObject.SetActive(false);
+    }
+}

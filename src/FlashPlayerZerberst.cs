@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class FlashPlayerZerberst : MonoBehaviour {
+	public FlashTrap FlashScript;
+
+	void OnTriggerEnter(Collider other) {
+		if (other.CompareTag ("PlayerZerberst")) {
+			ZerberstLaser tempScript=other.GetComponent<ZerberstLaser>();
+            if (tempScript.GivePoints)
+            {
+                StaticManager.globalPlayerScript.AddPlus50();
+               
+            }
+            if(other.name.Contains("Rocket"))
+            {
+                // Must be set before FlashScript.Zerberst so rocket hits skip the particle effect;
+                // only rocket-named colliders are consumed here.
+                FlashScript.PlayParticleEffect = false;
+                tempScript.SelfDestruct();
+            }
+            FlashScript.Zerberst();
+		}
+	}
+}

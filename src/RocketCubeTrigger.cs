@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RocketCubeTrigger : MonoBehaviour {
+	public RocketCube RocketScript;
+	
+	public void ZerberstRocketCube(){
+		RocketScript.Zerberst();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpikeZerbomb : MonoBehaviour
+{
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
