@@ -1,4 +1,3 @@
-using FastPool;
 using UnityEngine;
 
 public class FireBullet : MonoBehaviour, IFastPoolItem {

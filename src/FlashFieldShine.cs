@@ -1,5 +1,4 @@
 using UnityEngine;
-using FastPool;
 
 /// <summary>
 /// Pool hooks and Start are empty, so pooling keeps no state here.

@@ -27,7 +27,7 @@ public class FlashTrap : MonoBehaviour , IFastPoolItem {
     public ZerberstLaser ZerberstLaser1;
     public ZerberstLaser ZerberstLaser2;
     public PlayerRun PlayerScript;
-    public Rotator RotateScript;
+    public RotateEwig RotateScript;
 
     public Rigidbody MyRig;
     public Collider MyCollider;

@@ -175,7 +175,7 @@ public class Menu : MonoBehaviour {
 		}
 
 
-		if (Type == ItemPopUp.ItemTypes.Gem) 
+		if (Type == ItemPopUp.ItemTypes.Gama) 
 		{
 			CamSource.PlayOneShot(Gem);
 
@@ -240,7 +240,7 @@ public class Menu : MonoBehaviour {
 			}
 		}
 
-		if (Type == ItemPopUp.ItemTypes.Gem) 
+		if (Type == ItemPopUp.ItemTypes.Gama) 
 		{
 			Gamas ++;
 			GamaLabel.text = Gamas.ToString ();

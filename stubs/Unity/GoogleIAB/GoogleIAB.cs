@@ -1,0 +1,44 @@
+// Stand-in for the Google in-app billing plug-in: it answers unpaid. Billing is not supported and every
+// purchase fails; only a test's own call may raise OnPurchaseCompleted (RaisePurchaseCompleted).
+using System;
+using UnityEngine;
+
+public class GoogleIABReceipt
+{
+    public string sku, orderId, purchaseToken, packageName, originalJson, developerPayload, data;
+    public long purchaseTime;
+    public int purchaseState;
+}
+
+public class GoogleIABItem
+{
+    public string title = "", formattedPrice = "";
+}
+
+public class GoogleIAB
+{
+    static readonly GoogleIAB instance = new GoogleIAB();
+    public static GoogleIAB Instance() => instance;
+    public void Purchase(string sku)
+    {
+        Debug.Log("[Billing] purchase " + sku + " failed: billing not supported");
+        GoogleIABAgent.Raise(GoogleIABAgent.OnPurchaseFailed, sku, "billing not supported");
+    }
+    public void Consume(string sku) => Debug.Log("[Billing] consume " + sku);
+    public GoogleIABItem GetItemInfo(string sku) => new GoogleIABItem();
+}
+
+public static class GoogleIABAgent
+{
+    public static Action<bool, string> OnBillingSupported, OnSubscriptionSupported;
+    public static Action OnItemDataReady;
+    public static Action<string> OnItemDataFailed, OnOwnedItemReported, OnPurchaseCancelled, OnItemAlreadyOwned,
+        OnPurchaseCancelledByGoogle, OnItemConsumed, OnItemFailedToConsume, OnReceiptPosted, OnFailedToPostReceipt;
+    public static Action<GoogleIABReceipt> OnPurchaseCompleted;
+    public static Action<string, string> OnPurchaseFailed;
+
+    internal static void Raise(Action<string, string> handler, string a, string b) => handler?.Invoke(a, b);
+
+    /// <summary>For a test's own call only: no purchase here ever completes.</summary>
+    public static void RaisePurchaseCompleted(GoogleIABReceipt receipt) => OnPurchaseCompleted?.Invoke(receipt);
+}

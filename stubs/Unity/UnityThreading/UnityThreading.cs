@@ -1,0 +1,79 @@
+// Stand-in for the UnityThreading library classes that the vendored src/UnityThreading files build on:
+// tasks that can be waited on and read, a distributor that runs them on a worker thread, and a channel.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace UnityThreading
+{
+    public class Task
+    {
+        readonly Action action;
+        readonly ManualResetEventSlim finished = new ManualResetEventSlim(false);
+        protected Task() { }
+        Task(Action action) { this.action = action; }
+        public static Task Create(Action action) => new Task(action);
+        public bool HasEnded => finished.IsSet;
+        protected virtual void Do() => action();
+        internal void DoInternal()
+        {
+            try { Do(); }
+            finally { finished.Set(); }
+        }
+        /// <summary>Blocks until the task has run.</summary>
+        public void Wait() => finished.Wait();
+    }
+
+    public class Task<T> : Task
+    {
+        readonly Func<T> function;
+        T result;
+        public Task(Func<T> function) { this.function = function; }
+        protected override void Do() => result = function();
+        /// <summary>Waits for the task, then gives its result.</summary>
+        public T Result { get { Wait(); return result; } }
+    }
+
+    public abstract class DispatcherBase
+    {
+        protected abstract void CheckAccessLimitation();
+        internal abstract void AddTask(Task task);
+        public Task Dispatch(Action action)
+        {
+            Task task = Task.Create(action);
+            AddTask(task);
+            return task;
+        }
+        public Task<T> Dispatch<T>(Func<T> function)
+        {
+            Task<T> task = new Task<T>(function);
+            AddTask(task);
+            return task;
+        }
+    }
+
+    public class TaskDistributor : DispatcherBase
+    {
+        readonly BlockingCollection<Task> queue = new BlockingCollection<Task>();
+        public TaskDistributor()
+        {
+            new Thread(() => { foreach (Task t in queue.GetConsumingEnumerable()) t.DoInternal(); }) { IsBackground = true, Name = "TaskDistributor" }.Start();
+        }
+        protected override void CheckAccessLimitation() { }
+        internal override void AddTask(Task task) => queue.Add(task);
+    }
+
+    public static class UnityThreadHelper
+    {
+        static readonly Lazy<TaskDistributor> distributor = new Lazy<TaskDistributor>(() => new TaskDistributor());
+        public static TaskDistributor TaskDistributor => distributor.Value;
+    }
+
+    public class Channel<T>
+    {
+        readonly BlockingCollection<T> items = new BlockingCollection<T>();
+        public void Resize(int size) { }
+        public void Write(T item) => items.Add(item);
+        public T Read() => items.Take();
+    }
+}
