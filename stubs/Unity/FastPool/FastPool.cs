@@ -23,17 +23,21 @@ public class FastPool
     {
         free.RemoveAll(g => g == null);
         GameObject go = free.LastOrDefault();
-        if (go != null) free.Remove(go);
+        if (go != null)
+        {
+            free.Remove(go);
+            go.transform.SetParent(parent);
+            go.transform.position = position;
+            go.transform.rotation = rotation;
+            go.SetActive(true);
+        }
         else
         {
-            go = Object.Instantiate(prefab);
+            go = Object.Instantiate(prefab, position, rotation);
             go.name = prefab.name;
             made.Add(go);
+            go.transform.SetParent(parent);
         }
-        go.transform.SetParent(parent, false);
-        go.transform.position = position;
-        go.transform.rotation = rotation;
-        go.SetActive(true);
         foreach (IFastPoolItem item in go.GetComponents<IFastPoolItem>()) item.OnFastInstantiate();
         return go;
     }
@@ -51,12 +55,8 @@ public static class FastPoolManager
 {
     static readonly Dictionary<int, FastPool> pools = new Dictionary<int, FastPool>();
 
-    /// <summary>The host makes a pool from a prefab (what the scene's pool manager held); the prefab stays inactive.</summary>
-    public static FastPool CreatePool(int id, GameObject prefab)
-    {
-        prefab.SetActive(false);
-        return pools[id] = new FastPool(id, prefab);
-    }
+    /// <summary>The host makes a pool from a prefab (what the scene's pool manager held).</summary>
+    public static FastPool CreatePool(int id, GameObject prefab) => pools[id] = new FastPool(id, prefab);
     public static FastPool GetPool(int id) => pools.TryGetValue(id, out FastPool p) ? p : null;
     public static FastPool GetPool(GameObject go) => pools.Values.FirstOrDefault(p => p.made.Contains(go));
 }

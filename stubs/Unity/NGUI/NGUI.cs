@@ -99,7 +99,7 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor, direction = 1f, waitUntil;
-    bool started;
+    bool playing;
 
     public float tweenFactor => factor;
 
@@ -109,12 +109,12 @@ public abstract class UITweener : MonoBehaviour
     public void Play(bool forward)
     {
         direction = forward ? 1f : -1f;
-        if (!started) { started = true; waitUntil = Now + delay; }
+        if (!playing) { playing = true; waitUntil = Now + delay; }
         enabled = true;
     }
     public void ResetToBeginning()
     {
-        started = false;
+        playing = false;
         factor = direction < 0f ? 1f : 0f;
         Sample(factor);
     }
@@ -123,7 +123,7 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        if (!started) { started = true; waitUntil = Now + delay; }
+        if (!playing) { playing = true; waitUntil = Now + delay; }
         if (Now < waitUntil) return;
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         factor = duration > 0f ? Mathf.Clamp01(factor + direction * dt / duration) : (direction > 0 ? 1f : 0f);
@@ -131,7 +131,7 @@ public abstract class UITweener : MonoBehaviour
         if (direction > 0 && factor >= 1f || direction < 0 && factor <= 0f)
         {
             enabled = false;
-            started = false;
+            playing = false;
             EventDelegate.Execute(onFinished);
         }
     }

@@ -55,7 +55,7 @@ namespace UnityEngine
         }
 
         static void Report(MonoBehaviour b, string name, Exception ex) =>
-            Console.Error.WriteLine(ex.GetType().Name + " in " + b.GetType().Name + "." + name + " (" + b.name + "): " + ex.Message + "\n" + ex.StackTrace);
+            Console.Error.WriteLine(ex.GetType().Name + " in " + b.GetType().Name + "." + name + " (" + b.name + "): " + ex.Message + "\n" + ex.StackTrace?.Split('\n').FirstOrDefault(l => !l.Contains(" System.")));
 
         /// <summary>Sends a message to every active behaviour (OnApplicationPause, OnApplicationQuit...).</summary>
         public static void Broadcast(string name, params object[] args)

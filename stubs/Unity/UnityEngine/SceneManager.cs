@@ -62,7 +62,11 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = scenes[index].name, buildIndex = index };
             Engine.Build(scenes[index].build);
             op.isDone = true;
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+            foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
+            {
+                try { handler(active, LoadSceneMode.Single); }
+                catch (Exception ex) { Console.Error.WriteLine(ex.GetType().Name + " in sceneLoaded (" + handler.Method.DeclaringType?.Name + "): " + ex.Message); }
+            }
         }
     }
 }
