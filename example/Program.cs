@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
     public const float FrameLength = 1f / 60f;
+    static bool registered;
 
     public static void Main(string[] args)
     {
@@ -30,7 +31,8 @@ public static class Host
     {
         Application.isMobilePlatform = true;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Scenes.Register();
+        if (!registered) Scenes.Register();
+        registered = true;
         SceneManager.LoadScene(scene);
         Engine.Frame(0f);
     }

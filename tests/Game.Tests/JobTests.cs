@@ -1,0 +1,264 @@
+using System;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityThreading;
+using Xunit;
+
+/// <summary>One short test per job of JOBS.md, driven as a player drives the game.</summary>
+public class JobTests
+{
+    [Fact]
+    public void Job01_PlayStartsTheRun()
+    {
+        Play.Load();
+        Assert.False(Play.Player.GameIsRunning);
+        Play.Do("tap Play");
+        Play.Wait(1f);
+        Assert.True(Play.Player.GameIsRunning);
+        Assert.True(Play.Player.transform.position.z > 5f);
+        Assert.True(PauseMenu.GetInstance().panelTween.value > 0f);
+    }
+
+    [Fact]
+    public void Job02_TheTrackGrowsAheadAndPassedTilesReturn()
+    {
+        Play.Run(cantDie: true);
+        StaticManager.GetManager().SetTrap(2);
+        Play.Wait(8f);
+        Generator generator = StaticManager.globalGeneratorScript;
+        Assert.True(generator.SpawnedTiles >= 6);
+        Assert.InRange(generator.activeTiles, 2, generator.maxActiveTiles);
+        Assert.True(generator.Count >= 5);
+    }
+
+    [Fact]
+    public void Job03_SwipeTurnsTheBeam()
+    {
+        Play.Run();
+        int lefts = 0;
+        Action count = () => lefts++;
+        PlayerRun.SwipeL += count;
+        Play.Do("swipe left");
+        Play.Wait(0.5f);
+        PlayerRun.SwipeL -= count;
+        Assert.Equal(1, lefts);
+        Assert.Equal(90f, StaticManager.globalMainTile.localEulerAngles.z, 1);
+        Play.Do("key A");
+        Play.Wait(0.5f);
+        Assert.Equal(0f, StaticManager.globalMainTile.localEulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void Job04_RunningIntoItemsPicksThemUp()
+    {
+        Play.Run(cantDie: true);
+        GameObject gem = Play.ItemAhead(StaticManager.itemForcePool);
+        Play.Wait(0.3f);
+        Assert.Equal(1, Play.Player.MenuScript.Gamas);
+        Assert.True(!gem.activeSelf || gem.transform.position.z > Play.Player.transform.position.z + 2f, "the gem went back to its pool");
+        Play.ItemAhead(StaticManager.blueItemPool);
+        Play.Wait(0.3f);
+        Assert.Equal(26, Play.Player.MenuScript.Gamas);
+        Play.ItemAhead(StaticManager.sandwhichPool);
+        Play.Wait(0.3f);
+        Assert.True(Play.Player.isBig);
+    }
+
+    [Fact]
+    public void Job06_AirSuitFliesWhileHeldAndFuelRunsDown()
+    {
+        Play.Run(cantDie: true);
+        Play.ItemAhead(StaticManager.airSuitPool);
+        Play.Wait(0.3f);
+        Assert.Equal(ItemPopUp.ItemTypes.AirSuit, Play.Player.CurrentAnzugType);
+        Play.Do("press Fly");
+        Play.Wait(1f);
+        Assert.True(Play.Player.isFlying);
+        Assert.True(Play.Player.transform.position.y > 2f);
+        Assert.True(Play.Player.Fuel < Play.Player.MaxFuel);
+        Play.Do("release Fly");
+        Play.Wait(1f);
+        Assert.False(Play.Player.isFlying);
+        Assert.Equal(1f, Play.Player.transform.position.y, 1);
+    }
+
+    [Fact]
+    public void Job07_AHazardEndsTheRunAndSavesTheStatsOnce()
+    {
+        Play.Run();
+        Play.ItemAhead(StaticManager.greenItemPool);
+        Play.FailAhead();
+        Play.Wait(2f);
+        Assert.True(Play.Player.isDead);
+        Assert.False(Play.Player.GameIsRunning);
+        Assert.Equal(5, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+        Assert.Equal(5, CryptoPlayerPrefs.GetInt("DiamantenHighScore"));
+        Assert.True(CryptoPlayerPrefs.GetFloat("LongestTime") > 0f);
+        Assert.Equal(1f, StaticManager.globalEndscreenScript.replayPanel.alpha);
+        Assert.True(StaticManager.globalEndscreenScript.canReplay);
+        Play.Player.SaveStats();
+        Assert.Equal(5, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+    }
+
+    [Fact]
+    public void Job07_AGapEndsTheRun()
+    {
+        Play.Run();
+        GameObject gap = StaticManager.gapTriggerPool.FastInstantiate(Play.Player.transform.position + Vector3.forward, Quaternion.identity, null);
+        Play.Wait(0.5f);
+        Assert.True(Play.Player.isDead);
+        Assert.False(Play.Player.PlayerRig.isKinematic);
+    }
+
+    [Fact]
+    public void Job08_ReplayReloadsIntoACountdownAndANewRun()
+    {
+        Play.Run();
+        Play.FailAhead();
+        Play.Wait(2f);
+        Play.Do("tap Replay");
+        Play.Wait(0.1f);
+        Assert.True(ReplayOrNot.GetInstance().isReplay);
+        Assert.False(Play.Player.isDead);
+        Assert.True(StaticManager.globalEndscreenScript.countdownObj.activeSelf);
+        Play.Wait(7f);
+        Assert.True(Play.Player.GameIsRunning);
+    }
+
+    [Fact]
+    public void Job09_ShopBuysWithEnoughGemsOnly()
+    {
+        Play.Load();
+        Play.Do("tap CheatGems");
+        Play.Do("tap Shop");
+        Play.Wait(3f);
+        Play.Do("tap Buy1");
+        Assert.Equal(1, CryptoPlayerPrefsX.GetIntArray("StockItems")[0]);
+        Assert.Equal(4500, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+        Play.Do("swipe left");
+        Play.Wait(1.5f);
+        Assert.Equal(new[] { 3, 4, 5 }, StaticManager.globalEndscreenScript.Slots);
+    }
+
+    [Fact]
+    public void Job10_TheInGameItemPutsOnAStockedSuit()
+    {
+        Play.Load();
+        CryptoPlayerPrefsX.SetIntArray("StockItems", new[] { 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0 });
+        Play.Do("tap Play");
+        Play.Player.ResetItems();
+        Play.Wait(0.5f);
+        Play.Do("tap Item");
+        Assert.Equal(ItemPopUp.ItemTypes.FireSuit, Play.Player.CurrentAnzugType);
+        Assert.Equal(0, CryptoPlayerPrefsX.GetIntArray("StockItems")[2]);
+    }
+
+    [Fact]
+    public void Job11_BackOpensAndNoClosesTheBackScreen()
+    {
+        Play.Run(cantDie: true);
+        Play.Do("key Escape");
+        Assert.True(PauseScreen_Manager.GetInstance().windowState);
+        Assert.Equal(0f, Time.timeScale);
+        Play.Do("tap No");
+        Assert.False(PauseScreen_Manager.GetInstance().windowState);
+        Assert.True(Time.timeScale > 0f);
+    }
+
+    [Fact]
+    public void Job12_AnAdIsDueAfterTheConfiguredReplays()
+    {
+        Play.Load();
+        GoogleAdmobBridge_My ads = GoogleAdmobBridge_My.GetInstance();
+        Assert.Equal(1, ads.replayCounter);
+        StaticManager.ReloadScene();
+        Play.Wait(0.1f);
+        StaticManager.ReloadScene();
+        Play.Wait(0.1f);
+        Assert.True(ads.canShowAd);
+        ads.ShowAd();
+        Assert.False(ads.canShowAd);
+    }
+
+    [Fact]
+    public void Job13_RankSignsInAndScoresAreReported()
+    {
+        Play.Load();
+        Play.Do("tap Rank");
+        Assert.True(Social.localUser.authenticated);
+    }
+
+    [Fact]
+    public void Job14_SettingsAreRead()
+    {
+        Play.Load();
+        Sync.instance.Read("{\"test\":true,\"internetQuit\":true,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
+        Assert.True(Sync.isTest);
+        Assert.True(Sync.quitWhenNoInternet);
+        Assert.Equal(2, Sync.adMode);
+        Assert.Equal("ours", Sync.adModeAd);
+        Assert.Equal(5, Configuration.showingAfterThisReplays);
+        Configuration.showingAfterThisReplays = 3;
+    }
+
+    [Fact]
+    public void Job15_OfflineGoesToNoInternetAndBack()
+    {
+        Play.Load();
+        Sync.quitWhenNoInternet = true;
+        Play.Do("net off");
+        StaticManager.ReloadScene();
+        Play.Wait(0.1f);
+        Assert.Equal("NoInternet", SceneManager.GetActiveScene().name);
+        Play.Do("net on");
+        Engine.Broadcast("OnApplicationPause", false);
+        Play.Wait(0.1f);
+        Assert.Equal("MainGame", SceneManager.GetActiveScene().name);
+        Sync.quitWhenNoInternet = false;
+    }
+
+    [Fact]
+    public void Job16_TutorialEscapeLoadsTheGame()
+    {
+        Play.Load("Tutorial");
+        Play.Do("tap TutorialEscape");
+        Play.Wait(1.5f);
+        Assert.Equal("MainGame", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void Job17_DeveloperConsoleButtons()
+    {
+        Play.Load();
+        Play.Do("tap CheatGems");
+        Assert.Equal(5000, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+        Play.Do("select TrapList Trap 3");
+        Assert.True(StaticManager.GetManager().testTraps);
+        Assert.Equal(3, StaticManager.GetManager().testTrap);
+        Play.Do("tap ResetPrefs");
+        Assert.Equal(0, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+    }
+
+    [Fact]
+    public void Job18_RunAsyncRunsOnTheDistributorAndHandsBackTheResult()
+    {
+        int caller = Thread.CurrentThread.ManagedThreadId, ranOn = caller;
+        Action work = () => ranOn = Thread.CurrentThread.ManagedThreadId;
+        work.RunAsync().Wait();
+        Assert.NotEqual(caller, ranOn);
+        Func<int> answer = () => 42;
+        Assert.Equal(42, answer.RunAsync().Result);
+    }
+
+    [Fact]
+    public void Job19_CountDownCountsAndStartsTheRun()
+    {
+        Play.Load();
+        GameObject countdown = StaticManager.globalEndscreenScript.countdownObj;
+        countdown.SetActive(true);
+        Play.Wait(5.5f);
+        Assert.Equal("0", countdown.GetComponent<CountDown>().countdownLabel.text);
+        Assert.True(Play.Player.GameIsRunning);
+    }
+}

@@ -1,0 +1,52 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Drives the game as a player does, through the host program: a fresh scene, taps, keys, frames.</summary>
+public static class Play
+{
+    /// <summary>Loads a scene fresh: no saved prefs, no objects kept from an earlier test, time at normal speed.</summary>
+    public static void Load(string scene = "MainGame", bool cantDie = false)
+    {
+        PlayerPrefs.DeleteAll();
+        Time.timeScale = 1f;
+        Sync.quitWhenNoInternet = false;
+        foreach (GameObject kept in new[] { GameObject.FindWithTag("Replay"), GameObject.FindWithTag("Google") }
+            .Concat(new Component[] { Sync.instance, Object.FindObjectOfType<BackgroundMusic>() }.Where(c => c != null).Select(c => c.gameObject)))
+            if (kept != null) Object.DestroyImmediate(kept);
+        Host.Start(scene);
+        if (scene == "MainGame") StaticManager.GetManager().cantDie = cantDie;
+    }
+
+    public static string Do(string command) => Host.Run(command);
+    public static void Wait(float seconds) => Host.Wait(seconds);
+    public static PlayerRun Player => PlayerRun.GetInstance();
+
+    /// <summary>Starts a run from the menu's Play button.</summary>
+    public static void Run(bool cantDie = false)
+    {
+        Load(cantDie: cantDie);
+        Do("tap Play");
+    }
+
+    /// <summary>Puts an item of a pool right in front of the running player, on the tile under the player.</summary>
+    public static GameObject ItemAhead(FastPool pool, float distance = 1.5f)
+    {
+        Vector3 at = Player.transform.position + Vector3.forward * distance;
+        GameObject item = pool.FastInstantiate(at, Quaternion.identity, null);
+        item.GetComponent<ItemPopUp>().Show();
+        Wait(0.2f);
+        return item;
+    }
+
+    /// <summary>A Fail-tagged hazard right in front of the running player.</summary>
+    public static GameObject FailAhead(float distance = 1f)
+    {
+        GameObject fail = new GameObject("FailTrigger") { tag = "Fail" };
+        fail.AddComponent<BoxCollider>().isTrigger = true;
+        fail.transform.position = Player.transform.position + Vector3.forward * distance;
+        return fail;
+    }
+}
