@@ -14,6 +14,8 @@ public interface IFastPoolItem
 public class FastPool
 {
     readonly GameObject prefab;
+    /// <summary>The template copies are made from (the host wires it).</summary>
+    public GameObject Prefab => prefab;
     readonly List<GameObject> free = new List<GameObject>();
     internal readonly HashSet<GameObject> made = new HashSet<GameObject>();
     public int ID { get; }
