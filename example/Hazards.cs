@@ -74,9 +74,8 @@ public static partial class Scenes
         return g;
     }
 
-    static void Hazards(Transform prefabs)
+    static void Hazards(Transform prefabs, PlayerRun player)
     {
-        PlayerRun player = PlayerRun.GetInstance() ?? UnityEngine.Object.FindObjectOfType<PlayerRun>();
         Vector3 small = Vector3.one * 0.8f;
 
         FastPoolManager.CreatePool(5, HazardCube<RocketCube>(prefabs, "RocketCube", 5, player, "RocketCube"));

@@ -6,7 +6,7 @@ using static Wiring;
 
 public static partial class Scenes
 {
-    static void Pools(Transform prefabs)
+    static void Pools(Transform prefabs, PlayerRun player)
     {
         FastPoolManager.CreatePool(1, TilePrefab(prefabs, false).gameObject);
         FastPoolManager.CreatePool(2, CubePrefab(prefabs, "cube", 2, true));
@@ -35,7 +35,7 @@ public static partial class Scenes
         FastPoolManager.CreatePool(42, ItemPrefab(prefabs, "FireSuit", 42, ItemPopUp.ItemTypes.FireSuit));
         FastPoolManager.CreatePool(43, ItemPrefab(prefabs, "BlackMesaSuit", 43, ItemPopUp.ItemTypes.BlackMesa));
         FastPoolManager.CreatePool(45, ItemPrefab(prefabs, "TankSuit", 45, ItemPopUp.ItemTypes.TankSuit));
-        Hazards(prefabs);
+        Hazards(prefabs, player);
     }
 
     /// <summary>A tile: 13 static core cubes along +z, its spawn point at the end, a GenTrigger at its start and a DeleteTrigger one tile past its end.</summary>

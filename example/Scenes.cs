@@ -325,7 +325,7 @@ public static partial class Scenes
         Button("ShowConsole", console.transform, () => manager.ShowDevConsole(true));
         Button("HideConsole", console.transform, () => manager.ShowDevConsole(false));
 
-        Pools(prefabs);
+        Pools(prefabs, player);
     }
 
     public static void NoInternet()

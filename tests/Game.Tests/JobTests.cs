@@ -54,14 +54,14 @@ public class JobTests
     {
         Play.Run(cantDie: true);
         GameObject gem = Play.ItemAhead(StaticManager.itemForcePool);
-        Play.Wait(0.3f);
+        Play.Wait(0.15f);
         Assert.Equal(1, Play.Player.MenuScript.Gamas);
         Assert.True(!gem.activeSelf || gem.transform.position.z > Play.Player.transform.position.z + 2f, "the gem went back to its pool");
         Play.ItemAhead(StaticManager.blueItemPool);
-        Play.Wait(0.3f);
+        Play.Wait(0.15f);
         Assert.Equal(26, Play.Player.MenuScript.Gamas);
         Play.ItemAhead(StaticManager.sandwhichPool);
-        Play.Wait(0.3f);
+        Play.Wait(0.15f);
         Assert.True(Play.Player.isBig);
     }
 

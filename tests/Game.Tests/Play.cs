@@ -11,6 +11,7 @@ public static class Play
     public static void Load(string scene = "MainGame", bool cantDie = false)
     {
         PlayerPrefs.DeleteAll();
+        Random.InitState(7);
         Time.timeScale = 1f;
         Sync.quitWhenNoInternet = false;
         foreach (GameObject kept in new[] { GameObject.FindWithTag("Replay"), GameObject.FindWithTag("Google") }
@@ -32,12 +33,12 @@ public static class Play
     }
 
     /// <summary>Puts an item of a pool right in front of the running player, on the tile under the player.</summary>
-    public static GameObject ItemAhead(FastPool pool, float distance = 1.5f)
+    public static GameObject ItemAhead(FastPool pool, float distance = 1f)
     {
         Vector3 at = Player.transform.position + Vector3.forward * distance;
         GameObject item = pool.FastInstantiate(at, Quaternion.identity, null);
         item.GetComponent<ItemPopUp>().Show();
-        Wait(0.2f);
+        Wait(0.1f);
         return item;
     }
 
