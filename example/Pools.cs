@@ -13,7 +13,9 @@ public static partial class Scenes
         FastPoolManager.CreatePool(3, CubePrefab(prefabs, "ventcube", 3, false, 18));
         FastPoolManager.CreatePool(4, MissingCubePrefab(prefabs));
         GameObject broken = Obj("broken_cube", prefabs);
-        broken.Add<BrokenCube>();
+        Obj("mob_hit", broken.transform);
+        for (int i = 1; i < 9; i++) Obj("debris" + i, broken.transform);
+        broken.Add<BrokenCube>(b => { b.itemDestroy = Obj("ItemDestroy", broken.transform); b.itemPopUp = Obj("ItemPopUp", broken.transform); });
         broken.Add<DestroyAfterTime>(d => { d.poolItem = Pool(27); d.Zeit = 2; });
         FastPoolManager.CreatePool(27, broken);
         GameObject gap = Obj("GapTrigger", prefabs, tag: "Gap");
@@ -85,13 +87,15 @@ public static partial class Scenes
         if (id != 0) c.Add<PoolObj>(p => p.poolItem = Pool(id));
         GameObject mesh = Obj("Mesh", c.transform, active: false);
         mesh.Clips(("Spawn", 0.5f), ("Die", 0.5f));
+        CubeScript cube = c.Add<CubeScript>(s => { s.poolItem = Pool(id); s.MyMesh = mesh; s.HelpTriggers = new GameObject[0]; });
         if (fail)
         {
             GameObject trigger = Obj("FailTrigger", c.transform, tag: "Fail", layer: layer);
             trigger.Box(CubeSize * 0.8f, true);
             trigger.Add<FailCollider>(f => f.MyCube = c);
+            trigger.Add<ZerberstLaser>(z => { z.CanZerberst = true; z.MyCubeScript = cube; z.HitMobSpawnPos = trigger.transform; z.VerschonPlayer = true; z.VerschonItems = true; });
+            cube.ToDelete = trigger;
         }
-        c.Add<CubeScript>(s => { s.poolItem = Pool(id); s.MyMesh = mesh; s.HelpTriggers = new GameObject[0]; });
         return c;
     }
 

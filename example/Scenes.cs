@@ -43,6 +43,11 @@ public static partial class Scenes
         Animation camAnimation = cam.Clips(("Shake", 0.3f), ("ShakeStrong", 0.5f));
         Menu menu = cam.Add<Menu>();
 
+        // Track: the template cube turns with the beam and shows a cube's resting orientation
+        GameObject mainTile = Obj("MainTile");
+        Transform templateCube = Obj("TemplateCube", mainTile.transform).transform;
+        templateCube.localEulerAngles = new Vector3(0, -180, -90);
+
         // Player
         GameObject playerObj = Obj("Player", position: new Vector3(0, 1, 0), tag: "Player");
         playerObj.Box(Vector3.one * 0.6f);
@@ -61,7 +66,6 @@ public static partial class Scenes
             w.PlayButtonSound = Sound("playbutton");
             w.CanPlayWable = true;
         });
-        Transform templateCube = Obj("TemplateCube", playerObj.transform).transform;
         GameObject ahead = Obj("ShowTrigger", playerObj.transform, new Vector3(0, -1, 12));
         ahead.Box(new Vector3(6, 6, 20), true);
         ahead.Kinematic();
@@ -88,10 +92,10 @@ public static partial class Scenes
         GameObject tank = Obj("TankTrigger", playerObj.transform, new Vector3(0, 0, 1), "PlayerZerberst", active: false);
         tank.Box(new Vector3(1.5f, 1.5f, 1.5f), true);
         tank.Kinematic();
+        Smashers(zerberst, tank);
         Transform headTarget = Obj("HeadTarget", playerObj.transform, new Vector3(0, 0.5f, 0)).transform;
 
         // Track
-        GameObject mainTile = Obj("MainTile");
         TweenRotation tileRotation = mainTile.Add<TweenRotation>(t => { t.duration = 0.2f; t.enabled = false; });
         Generator generator = Obj("Generator").Add<Generator>(g => { g.MainTile = mainTile.transform; g.PlayerScript = player; });
         Tile startTile = TilePrefab(mainTile.transform, true);
@@ -99,7 +103,7 @@ public static partial class Scenes
         generator.LastPoint = startTile.SpawnPoint;
         SkyLimit sky = Obj("SkyLimit", position: new Vector3(0, 6, 0)).Add<SkyLimit>(s => s.Player = playerObj.transform);
         sky.Me = sky.transform;
-        Transform testCube = Obj("TestCube", prefabs).transform;
+        Transform testCube = templateCube;
         ParticleSystem caution = Part<ParticleSystem>("CautionParticle", headTarget);
 
         // UI

@@ -32,11 +32,21 @@ public static class Wiring
     /// <summary>A kinematic body of its own, so that a child trigger reports its own contacts.</summary>
     public static Rigidbody Kinematic(this GameObject g) => g.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
 
+    /// <summary>A legacy Animation with blank clips of these lengths; the first is its default clip, not played on its own.</summary>
     public static Animation Clips(this GameObject g, params (string name, float length)[] clips)
     {
-        Animation a = g.Add<Animation>();
-        foreach ((string name, float length) c in clips) a.AddClip(new AnimationClip(c.name) { length = c.length }, c.name);
+        Animation a = g.Add<Animation>(n => n.playAutomatically = false);
+        foreach ((string name, float length) c in clips) a.Clip(c.name, c.length);
         if (clips.Length > 0) a.clip = a[clips[0].name].clip;
+        return a;
+    }
+
+    /// <summary>Adds a blank clip whose events call the methods when playback passes their times.</summary>
+    public static Animation Clip(this Animation a, string name, float length, params (float time, string method)[] events)
+    {
+        AnimationClip clip = new AnimationClip(name) { length = length };
+        foreach ((float time, string method) e in events) clip.Event(e.time, e.method);
+        a.AddClip(clip, name);
         return a;
     }
 

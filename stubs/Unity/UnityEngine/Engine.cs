@@ -27,7 +27,7 @@ namespace UnityEngine
             public float at, every;
         }
 
-        internal static IEnumerable<GameObject> Objects() => all.Where(g => !g.destroyed).ToList();
+        public static IEnumerable<GameObject> Objects() => all.Where(g => !g.destroyed).ToList();
 
         internal static MethodInfo Find(Type type, string name)
         {
@@ -79,6 +79,7 @@ namespace UnityEngine
         {
             foreach (Component c in g.components.ToArray())
             {
+                if (c is Animation a && a.enabled && a.playAutomatically && a.clip != null) a.Play(a.clip.name);
                 if (!(c is MonoBehaviour b) || b.destroyed) continue;
                 if (!b.awoken) Wake(b);
                 else if (b.enabled && holding == 0) Send(b, "OnEnable", null);

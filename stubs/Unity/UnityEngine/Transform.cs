@@ -48,6 +48,11 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentOwn) return;
+            if (p != null && p.IsChildOf(this))
+            {
+                Debug.LogError("Cannot set the parent of '" + name + "' to its own child '" + p.name + "'");
+                return;
+            }
             bool wasActive = gameObject.activeInHierarchy;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
