@@ -93,7 +93,6 @@ public static partial class Scenes
             GameObject trigger = Obj("FailTrigger", c.transform, tag: "Fail", layer: layer);
             trigger.Box(CubeSize * 0.8f, true);
             trigger.Add<FailCollider>(f => f.MyCube = c);
-            trigger.Add<ZerberstLaser>(z => { z.CanZerberst = true; z.MyCubeScript = cube; z.HitMobSpawnPos = trigger.transform; z.VerschonPlayer = true; z.VerschonItems = true; });
             cube.ToDelete = trigger;
         }
         return c;

@@ -23,7 +23,7 @@ public static partial class Scenes
     {
         if (GameObject.FindWithTag("Replay") == null) Obj("ReplayOrNot", tag: "Replay").Add<ReplayOrNot>();
         if (Sync.instance == null) Obj("Sync").Add<Sync>();
-        if (Object.FindObjectOfType<BackgroundMusic>() == null) Obj("BackgroundMusic").Add<BackgroundMusic>().gameObject.Add<AudioSource>();
+        if (GameObject.Find("BackgroundMusic") == null) Obj("BackgroundMusic").Add<BackgroundMusic>().gameObject.Add<AudioSource>();
     }
 
     public static void MainGame()

@@ -7,15 +7,17 @@ using Xunit;
 /// <summary>Drives the game as a player does, through the host program: a fresh scene, taps, keys, frames.</summary>
 public static class Play
 {
-    /// <summary>Loads a scene fresh: no saved prefs, no objects kept from an earlier test, time at normal speed.</summary>
+    /// <summary>Loads a scene fresh: no saved prefs, no objects kept from an earlier test, time at normal speed. The earlier
+    /// test's scene is first left for an empty one, so that none of its scripts starts on the cleared prefs.</summary>
     public static void Load(string scene = "MainGame", bool cantDie = false)
     {
+        Sync.quitWhenNoInternet = false;
+        Host.Start("NoInternet");
         PlayerPrefs.DeleteAll();
         Random.InitState(7);
         Time.timeScale = 1f;
-        Sync.quitWhenNoInternet = false;
-        foreach (GameObject kept in new[] { GameObject.FindWithTag("Replay"), GameObject.FindWithTag("Google") }
-            .Concat(new Component[] { Sync.instance, Object.FindObjectOfType<BackgroundMusic>() }.Where(c => c != null).Select(c => c.gameObject)))
+        foreach (GameObject kept in new[] { GameObject.FindWithTag("Replay"), GameObject.FindWithTag("Google"), GameObject.Find("BackgroundMusic"),
+            Sync.instance != null ? Sync.instance.gameObject : null })
             if (kept != null) Object.DestroyImmediate(kept);
         Host.Start(scene);
         if (scene == "MainGame") StaticManager.GetManager().cantDie = cantDie;

@@ -27,7 +27,7 @@ namespace UnityEngine
             public float at, every;
         }
 
-        public static IEnumerable<GameObject> Objects() => all.Where(g => !g.destroyed).ToList();
+        internal static IEnumerable<GameObject> Objects() => all.Where(g => !g.destroyed).ToList();
 
         internal static MethodInfo Find(Type type, string name)
         {

@@ -52,8 +52,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Copy(original, null, position, rotation);
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
