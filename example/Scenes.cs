@@ -293,7 +293,24 @@ public static partial class Scenes
         player.TotalLabel = ingame.TotalMoneyLabel;
         foreach ((string name, FlyNgui.ButtonTypes type) in new[] { ("Fly", FlyNgui.ButtonTypes.Fly), ("Suck", FlyNgui.ButtonTypes.BlackMesa),
             ("RocketFire", FlyNgui.ButtonTypes.RocketFire), ("TimeButton", FlyNgui.ButtonTypes.TimeButton) })
-            Part<FlyNgui>(name, ui, f => { f.PlayerScript = player; f.ButtonType = type; });
+        {
+            FlyNgui button = Part<FlyNgui>(name, ui, f => { f.PlayerScript = player; f.ButtonType = type; });
+            button.gameObject.Add<TweenScale>(t => { t.from = Vector3.zero; t.to = Vector3.one; t.duration = 0.3f; t.enabled = false; });
+            button.gameObject.Add<ActionButton>();
+        }
+
+        // Presentation
+        Obj("PrewarmUi", ui).Add<PrewarmUi>();
+        Obj("PrewarmParticle", ui).Add<ParticleSystem>().gameObject.Add<PrewarmParticle>();
+        Obj("Gear", mainTile.transform).Add<RotateEwig>(r => r.speed = 30);
+        Obj("Satellite", position: new Vector3(0, 3, 0)).Add<PivotAround>(p => p.Pivot = mainTile.transform);
+        Obj("RocketEffect", position: new Vector3(0, 8, 0)).Add<RocketEffectUpdate>(r => { r.Me = r.transform; r.Target = playerObj.transform; });
+        GameObject smoke = Obj("Smoke", playerObj.transform);
+        smoke.Add<smokeglow>(g => g.glow = Part<ParticleSystem>("Glow", smoke.transform));
+        smoke.Add<Animation>(a => a.wrapMode = WrapMode.Loop).Clip("Smoke", 2f, (0.2f, "EnableSmokeStart"), (1f, "SetEffectHigh"), (1.5f, "ResetEffect"), (1.9f, "DisableSmoke"))
+            .clip = smoke.GetComponent<Animation>()["Smoke"].clip;
+        Obj("Beacon", mainTile.transform).Add<RandomColor>(r => r.MyRenderer = r.gameObject.Add<MeshRenderer>());
+        caution.gameObject.tag = "Caution";
 
         // StaticManager, with the developer console
         GameObject console = Obj("DevConsole", ui);

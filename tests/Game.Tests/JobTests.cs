@@ -252,6 +252,22 @@ public class JobTests
     }
 
     [Fact]
+    public void Job19_PresentationScriptsRunWithTheScene()
+    {
+        Play.Load();
+        GameObject music = GameObject.Find("BackgroundMusic");
+        Play.Do("tap Play");
+        Play.Wait(1f);
+        Assert.True(GameObject.Find("FadeIn").GetComponent<FadeInC>().alpha < 1f);
+        Assert.Null(GameObject.Find("PrewarmUi"));
+        Assert.Equal(Play.Player.transform.position.z, GameObject.Find("RocketEffect").transform.position.z, 1);
+        Assert.NotEqual(Color.white, GameObject.Find("Beacon").GetComponent<MeshRenderer>().material.color);
+        StaticManager.ReloadScene();
+        Play.Wait(0.1f);
+        Assert.Same(music, GameObject.Find("BackgroundMusic"));
+    }
+
+    [Fact]
     public void Job19_CountDownCountsAndStartsTheRun()
     {
         Play.Load();

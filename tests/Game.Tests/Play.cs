@@ -12,6 +12,9 @@ public static class Play
     public static void Load(string scene = "MainGame", bool cantDie = false)
     {
         Sync.quitWhenNoInternet = false;
+        Sync.adMode = 0;
+        Configuration.showingAfterThisReplays = 3;
+        PauseMenu.paused = false;
         Host.Start("NoInternet");
         PlayerPrefs.DeleteAll();
         Random.InitState(7);

@@ -165,7 +165,7 @@ namespace UnityEngine
             if (seconds <= 0f) action(); else timers.Add((Time.time + seconds, action));
         }
 
-        /// <summary>Runs one frame of the given length: input, Start, Update, invokes, coroutines, animations, physics, end of frame, destroys, scene loads.</summary>
+        /// <summary>Runs one frame of the given length: input, Start, Update, invokes, coroutines, OnGUI, animations, physics, end of frame, destroys, scene loads.</summary>
         public static void Frame(float seconds)
         {
             Time.Advance(seconds);
@@ -183,6 +183,8 @@ namespace UnityEngine
             foreach ((float at, Action action) t in timers.Where(t => t.at <= Time.time).ToList()) { timers.Remove(t); t.action(); }
             foreach (Coroutine co in routines.ToList())
                 if (!co.done && Ready(co)) Advance(co);
+            foreach (MonoBehaviour b in Behaviours())
+                if (b.started && b.isActiveAndEnabled) Send(b, "OnGUI", null);
             Animation.StepAll(Time.deltaTime);
             Animator.StepAll(Time.deltaTime);
             Physics.Step(Time.deltaTime);
