@@ -50,14 +50,15 @@ public static partial class Scenes
     static GameObject Child(GameObject parent, string name, string tag = null, int layer = 0, Vector3 position = default, bool active = true)
     {
         GameObject g = Obj(name, parent.transform, tag: tag, layer: layer, active: active);
-        Vector3 s = parent.transform.lossyScale;
-        g.transform.localScale = new Vector3(1f / s.x, 1f / s.y, 1f / s.z);
+        float scale = 1f;
+        for (Transform t = parent.transform; t != null; t = t.parent) scale *= t.localScale.x;
+        g.transform.localScale = Vector3.one / scale;
         g.transform.position = parent.transform.position + position;
         return g;
     }
 
     /// <summary>A cube lies turned by CubeScript (local euler 0, -180, -90): the local offset that ends up at this offset on the tile.</summary>
-    static Vector3 CubeLocal(Vector3 onTile) => Quaternion.Inverse(Quaternion.Euler(0, -180, -90)) * onTile;
+    static Vector3 CubeLocal(Vector3 onTile) => new Vector3(-onTile.y, -onTile.x, -onTile.z);
 
     static GameObject Prefab(Transform prefabs, string name, int id, string tag = "Untagged", float box = 0f, bool trigger = true)
     {

@@ -215,7 +215,7 @@ public static partial class Scenes
         end.TressorLabel_TweenColor = end.TressorLabel_ScaleTween.gameObject.Add<TweenColor>(t => t.enabled = false);
         end.TressorLabel_UILabel = end.TressorLabel_ScaleTween.gameObject.Add<UILabel>(l => l.text = "0");
         end.More = Obj("More", ui, active: false);
-        end.Green = Color.green;
+        end.Green = new Color(0, 1, 0);
         end.Slot_TweenScales = Enumerable.Range(0, 3).Select(i => Scale("Slot" + i, ui, Vector3.zero, Vector3.one)).ToArray();
         end.SlotName_TweenScales = Enumerable.Range(0, 3).Select(i => Scale("SlotName" + i, ui, Vector3.zero, Vector3.one)).ToArray();
         end.SlotPrice_TweenScales = Enumerable.Range(0, 3).Select(i => Scale("SlotPrice" + i, ui, Vector3.zero, Vector3.one)).ToArray();
@@ -287,7 +287,7 @@ public static partial class Scenes
         ingame.TotalMoneyLabelColorTween = Tint("IngameTotalTint", ingame.transform);
         ingame.KontoSproteColorTween = Tint("KontoTint", ingame.transform);
         ingame.AbziehColorTween = Tint("AbziehTint", ingame.transform);
-        ingame.GreenColor = Color.green;
+        ingame.GreenColor = new Color(0, 1, 0);
         ingame.NextButton = Part<Shop_InGameGUI_Buttons>("Next", ingame.transform, b => { b.CentralScript = ingame; b.ButtonType = Shop_InGameGUI_Buttons.ButtonTypes.Next; }).gameObject;
         Part<Shop_InGameGUI_Buttons>("Item", ingame.transform, b => { b.CentralScript = ingame; b.ButtonType = Shop_InGameGUI_Buttons.ButtonTypes.Item; });
         player.TotalLabel = ingame.TotalMoneyLabel;
@@ -307,7 +307,7 @@ public static partial class Scenes
         Obj("RocketEffect", position: new Vector3(0, 8, 0)).Add<RocketEffectUpdate>(r => { r.Me = r.transform; r.Target = playerObj.transform; });
         GameObject smoke = Obj("Smoke", playerObj.transform);
         smoke.Add<smokeglow>(g => g.glow = Part<ParticleSystem>("Glow", smoke.transform));
-        smoke.Add<Animation>(a => a.wrapMode = WrapMode.Loop).Clip("Smoke", 2f, (0.2f, "EnableSmokeStart"), (1f, "SetEffectHigh"), (1.5f, "ResetEffect"), (1.9f, "DisableSmoke"))
+        smoke.Add<Animation>().Clip("Smoke", 2f, (0.2f, "EnableSmokeStart"), (1f, "SetEffectHigh"), (1.5f, "ResetEffect"), (1.9f, "DisableSmoke"))
             .clip = smoke.GetComponent<Animation>()["Smoke"].clip;
         Obj("Beacon", mainTile.transform).Add<RandomColor>(r => r.MyRenderer = r.gameObject.Add<MeshRenderer>());
         caution.gameObject.tag = "Caution";

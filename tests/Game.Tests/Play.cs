@@ -21,7 +21,7 @@ public static class Play
         Time.timeScale = 1f;
         foreach (GameObject kept in new[] { GameObject.FindWithTag("Replay"), GameObject.FindWithTag("Google"), GameObject.Find("BackgroundMusic"),
             Sync.instance != null ? Sync.instance.gameObject : null })
-            if (kept != null) Object.DestroyImmediate(kept);
+            if (kept != null) Object.Destroy(kept);
         Host.Start(scene);
         if (scene == "MainGame") StaticManager.GetManager().cantDie = cantDie;
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Google in-app billing plug-in: it answers unpaid. Billing is not supported and every
-// purchase fails; only a test's own call may raise OnPurchaseCompleted (RaisePurchaseCompleted).
+// purchase fails; nothing here raises OnPurchaseCompleted.
 using System;
 using UnityEngine;
 
@@ -39,6 +39,4 @@ public static class GoogleIABAgent
 
     internal static void Raise(Action<string, string> handler, string a, string b) => handler?.Invoke(a, b);
 
-    /// <summary>For a test's own call only: no purchase here ever completes.</summary>
-    public static void RaisePurchaseCompleted(GoogleIABReceipt receipt) => OnPurchaseCompleted?.Invoke(receipt);
 }

@@ -9,17 +9,16 @@ public class EventDelegate
 {
     public delegate void Callback();
     readonly Callback call;
-    public EventDelegate(Callback call) { this.call = call; }
-    public void Execute() => call?.Invoke();
+    EventDelegate(Callback call) { this.call = call; }
 
     public static void Add(List<EventDelegate> list, Callback callback)
     {
         if (list.Any(d => d.call == callback)) return;
         list.Add(new EventDelegate(callback));
     }
-    public static void Execute(List<EventDelegate> list)
+    internal static void Execute(List<EventDelegate> list)
     {
-        foreach (EventDelegate d in list.ToList()) d.Execute();
+        foreach (EventDelegate d in list.ToList()) d.call?.Invoke();
     }
 }
 
@@ -64,11 +63,7 @@ public class UIButtonColor : UIWidget
 public class UIButton : UIButtonColor
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public bool isEnabled = true;
-    void OnClick()
-    {
-        if (isEnabled) EventDelegate.Execute(onClick);
-    }
+    void OnClick() => EventDelegate.Execute(onClick);
 }
 
 public class UIButtonScale : MonoBehaviour { }
@@ -93,15 +88,12 @@ public class UIPopupList : UIWidget
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+    public enum Method { Linear, BounceIn }
     public Method method = Method.Linear;
     public float duration = 1f, delay;
-    public bool ignoreTimeScale = true;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
+    readonly List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor, direction = 1f, waitUntil;
     bool playing;
-
-    public float tweenFactor => factor;
 
     public void AddOnFinished(EventDelegate.Callback callback) => EventDelegate.Add(onFinished, callback);
     public void PlayForward() => Play(true);
@@ -119,14 +111,14 @@ public abstract class UITweener : MonoBehaviour
         Sample(factor);
     }
 
-    float Now => ignoreTimeScale ? Time.unscaledTime : Time.time;
+    /// <summary>NGUI tweens ignore the time scale, so they play on while the game is paused.</summary>
+    static float Now => Time.unscaledTime;
 
     void Update()
     {
         if (!playing) { playing = true; waitUntil = Now + delay; }
         if (Now < waitUntil) return;
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        factor = duration > 0f ? Mathf.Clamp01(factor + direction * dt / duration) : (direction > 0 ? 1f : 0f);
+        factor = duration > 0f ? Mathf.Clamp01(factor + direction * Time.unscaledDeltaTime / duration) : (direction > 0 ? 1f : 0f);
         Sample(factor);
         if (direction > 0 && factor >= 1f || direction < 0 && factor <= 0f)
         {
@@ -136,19 +128,7 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    void Sample(float f)
-    {
-        float v = f;
-        switch (method)
-        {
-            case Method.EaseIn: v = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f)); break;
-            case Method.EaseOut: v = Mathf.Sin(0.5f * Mathf.PI * f); break;
-            case Method.EaseInOut: v = f - Mathf.Sin(2f * Mathf.PI * f) / (2f * Mathf.PI); break;
-            case Method.BounceIn: v = Bounce(f); break;
-            case Method.BounceOut: v = 1f - Bounce(1f - f); break;
-        }
-        OnUpdate(v);
-    }
+    void Sample(float f) => OnUpdate(method == Method.BounceIn ? Bounce(f) : f);
 
     static float Bounce(float val)
     {

@@ -12,7 +12,7 @@ namespace SimpleJSON
         public JSONNode this[string key] =>
             new JSONNode(element?.ValueKind == JsonValueKind.Object && element.Value.TryGetProperty(key, out JsonElement e) ? e : (JsonElement?)null);
 
-        public string Value => element switch
+        string Value => element switch
         {
             null => "",
             JsonElement e when e.ValueKind == JsonValueKind.String => e.GetString(),

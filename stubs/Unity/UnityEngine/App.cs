@@ -16,15 +16,13 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static float unscaledTime { get; private set; }
         internal static void Advance(float seconds)
         {
             unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
             unscaledTime += seconds;
-            frameCount++;
         }
     }
 
@@ -83,13 +81,9 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float t) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
         public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c, float t) { }
     }
 
     public static class PlayerPrefs
@@ -113,15 +107,13 @@ namespace UnityEngine
         {
             if (file != null) File.WriteAllLines(file, values.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
         }
-        public static int GetInt(string key, int fallback = 0) => values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : fallback;
-        public static void SetInt(string key, int value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
-        public static float GetFloat(string key, float fallback = 0f) =>
-            values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : fallback;
-        public static void SetFloat(string key, float value) => values[key] = value.ToString("R", CultureInfo.InvariantCulture);
-        public static string GetString(string key, string fallback = "") => values.TryGetValue(key, out string v) ? v : fallback;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
+        internal static int GetInt(string key) => values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
+        internal static void SetInt(string key, int value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
+        internal static float GetFloat(string key) =>
+            values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f;
+        internal static void SetFloat(string key, float value) => values[key] = value.ToString("R", CultureInfo.InvariantCulture);
+        internal static string GetString(string key) => values.TryGetValue(key, out string v) ? v : "";
+        internal static void SetString(string key, string value) => values[key] = value;
         public static void DeleteAll() => values.Clear();
     }
 

@@ -8,19 +8,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
-    public class AnimationEvent
+    class AnimationEvent
     {
-        public float time;
-        public string functionName;
+        internal float time;
+        internal string functionName;
     }
 
     public class AnimationClip : Object
     {
         public float length = 1f;
-        public WrapMode wrapMode;
-        public readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         public AnimationClip(string name) { this.name = name; }
         /// <summary>Adds an event that calls the method when playback passes the time (the host wires the game's clips so).</summary>
         public AnimationClip Event(float time, string method)
@@ -33,11 +30,9 @@ namespace UnityEngine
     public class AnimationState
     {
         public AnimationClip clip;
-        public float time, speed = 1f, weight;
+        public float time, speed = 1f;
         public int layer;
-        public bool enabled;
-        public WrapMode wrapMode;
-        public string name => clip.name;
+        internal bool enabled;
         public float length => clip.length;
     }
 
@@ -45,7 +40,6 @@ namespace UnityEngine
     {
         public AnimationClip clip;
         public bool playAutomatically = true;
-        public WrapMode wrapMode;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         /// <summary>Every clip name asked for exists: a missing one is a blank placeholder of 1 s (missing art).</summary>
@@ -62,7 +56,6 @@ namespace UnityEngine
         public void AddClip(AnimationClip c, string name) => this[name].clip = c;
         public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
         public bool isPlaying => states.Values.Any(s => s.enabled);
-        public bool IsPlaying(string name) => states.TryGetValue(name, out AnimationState s) && s.enabled;
 
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name)
@@ -106,11 +99,10 @@ namespace UnityEngine
                 foreach (AnimationEvent e in s.clip.events.ToList())
                     if (s.speed >= 0 ? before <= e.time && e.time < s.time : s.time < e.time && e.time <= before)
                         gameObject.SendMessage(e.functionName);
-                bool loop = (s.wrapMode == WrapMode.Loop || s.clip.wrapMode == WrapMode.Loop || wrapMode == WrapMode.Loop);
                 if (s.time >= s.length || s.time < 0f)
                 {
-                    if (loop) s.time = s.length > 0 ? Mathf.Repeat(s.time, s.length) : 0f;
-                    else { s.enabled = false; s.time = 0f; }
+                    s.enabled = false;
+                    s.time = 0f;
                 }
             }
         }
@@ -125,7 +117,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
 
         /// <summary>Gives this Animator a looping cycle of events (a run cycle's footsteps), as the host wires it.</summary>
         public void Loop(float length, params (float time, string method)[] events)
@@ -160,11 +151,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool mute, loop, playOnAwake;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public float volume = 1f;
+        public bool mute;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
@@ -178,15 +168,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool playOnAwake = true, loop;
-        public float startSize = 1f, duration = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Play(bool withChildren) => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Stop(bool withChildren) => isPlaying = false;
-        public void Clear() { }
-        public void Simulate(float t) { }
+        public bool playOnAwake = true;
+        public float startSize = 1f;
+        public void Play() { }
+        public void Stop() { }
+        public void Stop(bool withChildren) { }
     }
 
     public class Material : Object
@@ -201,8 +187,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial;
-        public Material[] materials = new Material[0];
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer

@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Object
     {
         static int lastId;
@@ -37,14 +35,12 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Engine.Later(t, () => Engine.destroyQueue.Add(obj));
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keep = true;
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Copy(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Copy(original, parent);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object copy = Engine.Copy(original, null, position, rotation);
@@ -57,20 +53,18 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeOwn = true, keep, awoken;
+        internal bool activeOwn = true, keep;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
             Engine.all.Add(this);
-            awoken = true;
-            foreach (Type t in types) AddComponent(t);
         }
         public GameObject gameObject => this;
         public bool activeSelf => activeOwn;
@@ -90,11 +84,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            transform.Walk().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-        public T GetComponentInParent<T>()
+        internal T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+        internal T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
@@ -120,8 +111,7 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string method) => SendMessage(method, null);
-        public void SendMessage(string method, object value, SendMessageOptions options = SendMessageOptions.DontRequireReceiver)
+        public void SendMessage(string method, object value = null)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour b && !c.destroyed) Engine.Send(b, method, value == null ? null : new[] { value }, true);
@@ -142,12 +132,7 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver) =>
-            gameObject.SendMessage(method, value, options);
+
     }
 
     public class Behaviour : Component
@@ -186,14 +171,10 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Engine.routines.RemoveAll(r => r == routine && r.Stop());
         public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this && r.Stop());
 
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, every = repeatRate });
         }
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
     public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
     [Flags]
     public enum RigidbodyConstraints
@@ -24,7 +24,7 @@ namespace UnityEngine
         public bool isTrigger;
         public PhysicMaterial material;
         public bool enabled { get => on; set => on = value; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
         internal virtual (Vector3 min, Vector3 max) LocalBox => (Vector3.one * -0.5f, Vector3.one * 0.5f);
 
         /// <summary>The world bounds: the eight corners of the local box through the transform.</summary>
@@ -72,11 +72,8 @@ namespace UnityEngine
                 case ForceMode.Force: force += f / mass; break;
                 case ForceMode.Acceleration: force += f; break;
                 case ForceMode.Impulse: velocity += f / mass; break;
-                case ForceMode.VelocityChange: velocity += f; break;
             }
         }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { }
 
         internal void Step(float dt)
         {

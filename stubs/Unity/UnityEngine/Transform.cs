@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentOwn;
         readonly List<Transform> children = new List<Transform>();
@@ -22,7 +20,6 @@ namespace UnityEngine
         public Transform root => parentOwn == null ? this : parentOwn.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         internal IEnumerable<Transform> Walk()
         {
@@ -50,7 +47,7 @@ namespace UnityEngine
             if (p == parentOwn) return;
             if (p != null && p.IsChildOf(this))
             {
-                Debug.LogError("Cannot set the parent of '" + name + "' to its own child '" + p.name + "'");
+                System.Console.Error.WriteLine("Cannot set the parent of '" + name + "' to its own child '" + p.name + "'");
                 return;
             }
             bool wasActive = gameObject.activeInHierarchy;
@@ -84,39 +81,30 @@ namespace UnityEngine
             get => parentOwn == null ? localRotation : parentOwn.rotation * localRotation;
             set => localRotation = parentOwn == null ? value : Quaternion.Inverse(parentOwn.rotation) * value;
         }
-        public Vector3 lossyScale => parentOwn == null ? localScale : Vector3.Scale(parentOwn.lossyScale, localScale);
+        internal Vector3 lossyScale => parentOwn == null ? localScale : Vector3.Scale(parentOwn.lossyScale, localScale);
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentOwn == null ? inParent : parentOwn.TransformPoint(inParent);
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = parentOwn == null ? p : parentOwn.InverseTransformPoint(p);
             Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 v) => Translate(v, Space.Self);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(Vector3 euler, Space space)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        /// <summary>Moves in local space, as Unity's default.</summary>
+        public void Translate(Vector3 v) => position += rotation * v;
+        /// <summary>Turns in local space, as Unity's default.</summary>
+        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -136,7 +124,7 @@ namespace UnityEngine
             return null;
         }
         public Transform FindChild(string n) => Find(n);
-        public bool IsChildOf(Transform p)
+        internal bool IsChildOf(Transform p)
         {
             for (Transform t = this; t != null; t = t.parentOwn) if (t == p) return true;
             return false;

@@ -13,7 +13,6 @@ namespace UnityThreading
         protected Task() { }
         Task(Action action) { this.action = action; }
         public static Task Create(Action action) => new Task(action);
-        public bool HasEnded => finished.IsSet;
         protected virtual void Do() => action();
         internal void DoInternal()
         {
@@ -69,11 +68,6 @@ namespace UnityThreading
         public static TaskDistributor TaskDistributor => distributor.Value;
     }
 
-    public class Channel<T>
-    {
-        readonly BlockingCollection<T> items = new BlockingCollection<T>();
-        public void Resize(int size) { }
-        public void Write(T item) => items.Add(item);
-        public T Read() => items.Take();
-    }
+    /// <summary>The generic channel the vendored Channel derives from; none of its members is called here.</summary>
+    public class Channel<T> { }
 }
