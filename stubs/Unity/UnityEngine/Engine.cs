@@ -297,7 +297,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = f.IsPublic || t.Assembly == stubs || f.IsDefined(typeof(SerializeField));
-                    if (!serialized || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType) && t.Assembly != stubs) continue;
+                    if (!serialized || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType) && t.Assembly != stubs) continue;
                     f.SetValue(to, Map(f.GetValue(from), map));
                 }
         }
@@ -323,7 +323,7 @@ namespace UnityEngine
                     return nd;
             }
             Type type = value.GetType();
-            if (type.IsClass && (type.IsSerializable || type.Assembly == stubs) && !typeof(Delegate).IsAssignableFrom(type))
+            if (type.IsClass && (type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == stubs) && !typeof(Delegate).IsAssignableFrom(type))
             {
                 if (map.TryGetValue(value, out object done)) return done;
                 object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
