@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop: the frame (Start, Update, invokes, coroutines, animations, physics,
 // end of frame, destroys, scene loads), message dispatch by name, and copying hierarchies for Instantiate.
-// Engine.Frame is the one entry that exists only for the host program.
+// Engine.Frame (one frame) and Engine.Broadcast (the application's pause and quit messages) exist only for the
+// host program.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,7 +95,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a builder with Awake held back until every object it makes is wired, as a scene load or a prefab does.</summary>
-        public static void Build(Action builder)
+        internal static void Build(Action builder)
         {
             holding++;
             try { builder(); }
