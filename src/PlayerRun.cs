@@ -100,6 +100,7 @@ public class PlayerRun : MonoBehaviour
 	{
 		GameIsRunning = true;
 		RunTime = 0f;
+		StatsSaved = false;
 		PauseScript.ShowPauseButton();
 		ResumeTimeSpeedUp();
 	}
