@@ -190,16 +190,37 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_SettingsAreRead()
+    public void Job14_EveryLoadGetsTheServedSettings()
     {
-        Play.Load();
-        Sync.instance.Read("{\"test\":true,\"internetQuit\":true,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
-        Assert.True(Sync.isTest);
-        Assert.True(Sync.quitWhenNoInternet);
-        Assert.Equal(2, Sync.adMode);
-        Assert.Equal("ours", Sync.adModeAd);
-        Assert.Equal(5, Configuration.showingAfterThisReplays);
-        Configuration.showingAfterThisReplays = 3;
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, "{\"test\":true,\"internetQuit\":false,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new Thread(() => SettingsServer.Main(new[] { file, port.ToString() })) { IsBackground = true }.Start();
+        Thread.Sleep(200);
+        System.Net.IWebProxy before = System.Net.WebRequest.DefaultWebProxy;
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:" + port);
+        try
+        {
+            Play.Load();
+            Assert.True(Sync.isTest);
+            Assert.Equal(2, Sync.adMode);
+            Assert.Equal("ours", Sync.adModeAd);
+            Assert.Equal(5, Configuration.showingAfterThisReplays);
+            Play.Wait(0.1f);
+            int synced = Sync.synced;
+            StaticManager.ReloadScene();
+            Play.Wait(0.1f);
+            Assert.Equal(synced + 1, Sync.synced);
+        }
+        finally
+        {
+            System.Net.WebRequest.DefaultWebProxy = before;
+            Sync.isTest = false;
+            Configuration.showingAfterThisReplays = 3;
+        }
     }
 
     [Fact]
