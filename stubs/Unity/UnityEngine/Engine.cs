@@ -40,7 +40,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message on one behaviour, as Unity does: by name, private or not; a failure is printed and the frame goes on.</summary>
-        internal static bool Send(MonoBehaviour b, string name, object[] args, bool anyArgs = false)
+        internal static bool Send(MonoBehaviour b, string name, object[] args)
         {
             MethodInfo m = Find(b.GetType(), name);
             if (m == null) return false;
@@ -249,8 +249,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             GameObject root = null;
-            holding++;
-            try
+            Build(() =>
             {
                 foreach (Transform t in source.transform.Walk())
                 {
@@ -279,14 +278,7 @@ namespace UnityEngine
                 if (position.HasValue) root.transform.position = position.Value;
                 if (rotation.HasValue) root.transform.rotation = rotation.Value;
                 foreach (GameObject g in map.Values.OfType<GameObject>()) if (!held.Contains(g)) held.Add(g);
-            }
-            finally { holding--; }
-            if (holding == 0)
-            {
-                List<GameObject> ready = held.ToList();
-                held.Clear();
-                foreach (GameObject g in ready) if (!g.destroyed && g.activeInHierarchy) Activate(g);
-            }
+            });
             return original is GameObject ? root : (Object)map[original];
         }
 

@@ -114,7 +114,7 @@ namespace UnityEngine
         public void SendMessage(string method, object value = null)
         {
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour b && !c.destroyed) Engine.Send(b, method, value == null ? null : new[] { value }, true);
+                if (c is MonoBehaviour b && !c.destroyed) Engine.Send(b, method, value == null ? null : new[] { value });
         }
 
         public static GameObject Find(string name) => Engine.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
