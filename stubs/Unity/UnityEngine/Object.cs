@@ -41,11 +41,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Copy(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Engine.Copy(original, null, position, rotation);
-            return copy;
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Copy(original, null, position, rotation);
     }
@@ -58,7 +53,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
