@@ -308,9 +308,7 @@ public class PlayerRun : MonoBehaviour
 
 	IEnumerator ShowEndScreen()
 	{
-		EndScreenScript.EndScreen_AplhaTween.PlayForward();
-		EndScreenScript.ShopButton_AplhaTween.PlayForward();
-		EndScreenScript.RankButton_AplhaTween.PlayForward();
+		ShowEndScreenButtons();
 		while (EndScreenScript.replayPanel.alpha < 1f)
 		{
 			EndScreenScript.replayPanel.alpha += Time.unscaledDeltaTime;
@@ -494,6 +492,11 @@ public class PlayerRun : MonoBehaviour
 	public IEnumerator ShowMenuItems()
 	{
 		yield return new WaitForSeconds(0.2f);
+		ShowEndScreenButtons();
+	}
+
+	void ShowEndScreenButtons()
+	{
 		EndScreenScript.EndScreen_AplhaTween.PlayForward();
 		EndScreenScript.ShopButton_AplhaTween.PlayForward();
 		EndScreenScript.RankButton_AplhaTween.PlayForward();

@@ -30,6 +30,10 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Objects() => all.Where(g => !g.destroyed).ToList();
 
+        /// <summary>The live components of a type on the active objects.</summary>
+        internal static List<T> Active<T>() =>
+            Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+
         internal static MethodInfo Find(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
@@ -64,8 +68,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours().Where(b => b.isActiveAndEnabled)) Send(b, name, args);
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => !b.destroyed).ToList();
+        static List<MonoBehaviour> Behaviours() => Active<MonoBehaviour>().Where(b => !b.destroyed).ToList();
 
         internal static void Wake(Component c)
         {

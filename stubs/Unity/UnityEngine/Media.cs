@@ -86,7 +86,7 @@ namespace UnityEngine
 
         internal static void StepAll(float dt)
         {
-            foreach (Animation a in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList())
+            foreach (Animation a in Engine.Active<Animation>())
                 if (a.enabled && !a.destroyed) a.Step(dt);
         }
 
@@ -128,7 +128,7 @@ namespace UnityEngine
 
         internal static void StepAll(float dt)
         {
-            foreach (Animator a in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animator>().ToList())
+            foreach (Animator a in Engine.Active<Animator>())
                 if (a.enabled && !a.destroyed && a.loopLength > 0f) a.Step(dt * a.speed);
         }
 

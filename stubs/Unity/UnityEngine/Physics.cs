@@ -116,8 +116,7 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Live() => Engine.Objects().Where(g => g.activeInHierarchy)
-            .SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
+        static List<Collider> Live() => Engine.Active<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
 
         static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
@@ -125,7 +124,7 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends trigger and collision messages for the boxes that overlap.</summary>
         internal static void Step(float dt)
         {
-            foreach (Rigidbody r in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody r in Engine.Active<Rigidbody>())
                 r.Step(dt);
             List<Collider> live = Live();
             var boxes = live.ToDictionary(c => c, c => c.WorldBox());
