@@ -381,7 +381,7 @@ public class EndScreenServer : MonoBehaviour
 					}
 				}
 			} else {
-				StartCoroutine(BuyCoroutine(5));
+				StartCoroutine(BuyCoroutine(4));
 
 			}
 		}

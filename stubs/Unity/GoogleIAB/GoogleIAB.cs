@@ -1,5 +1,6 @@
-// Stand-in for the Google in-app billing plug-in: it answers unpaid. Billing is not supported and every
-// purchase fails; nothing here raises OnPurchaseCompleted.
+// Stand-in for the Google in-app billing plug-in: it answers unpaid. It reports billing as supported to each
+// listener, as the plug-in does once it has started, and every purchase fails; nothing here raises
+// OnPurchaseCompleted.
 using System;
 using UnityEngine;
 
@@ -21,8 +22,8 @@ public class GoogleIAB
     public static GoogleIAB Instance() => instance;
     public void Purchase(string sku)
     {
-        Debug.Log("[Billing] purchase " + sku + " failed: billing not supported");
-        GoogleIABAgent.Raise(GoogleIABAgent.OnPurchaseFailed, sku, "billing not supported");
+        Debug.Log("[Billing] purchase " + sku + " failed: unpaid");
+        GoogleIABAgent.Raise(GoogleIABAgent.OnPurchaseFailed, sku, "unpaid");
     }
     public void Consume(string sku) => Debug.Log("[Billing] consume " + sku);
     public GoogleIABItem GetItemInfo(string sku) => new GoogleIABItem();
@@ -30,7 +31,9 @@ public class GoogleIAB
 
 public static class GoogleIABAgent
 {
-    public static Action<bool, string> OnBillingSupported, OnSubscriptionSupported;
+    public static Action<bool, string> OnSubscriptionSupported;
+    /// <summary>Billing is reported as supported to each listener as it starts listening.</summary>
+    public static event Action<bool, string> OnBillingSupported { add => value(true, "billing supported"); remove { } }
     public static Action OnItemDataReady;
     public static Action<string> OnItemDataFailed, OnOwnedItemReported, OnPurchaseCancelled, OnItemAlreadyOwned,
         OnPurchaseCancelledByGoogle, OnItemConsumed, OnItemFailedToConsume, OnReceiptPosted, OnFailedToPostReceipt;

@@ -2,6 +2,7 @@
 // tasks that can be waited on and read, a distributor that runs them on a worker thread, and a channel.
 using System;
 using System.Collections.Concurrent;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace UnityThreading
@@ -10,6 +11,7 @@ namespace UnityThreading
     {
         readonly Action action;
         readonly ManualResetEventSlim finished = new ManualResetEventSlim(false);
+        Exception error;
         protected Task() { }
         Task(Action action) { this.action = action; }
         public static Task Create(Action action) => new Task(action);
@@ -17,10 +19,15 @@ namespace UnityThreading
         internal void DoInternal()
         {
             try { Do(); }
+            catch (Exception ex) { error = ex; }
             finally { finished.Set(); }
         }
-        /// <summary>Blocks until the task has run.</summary>
-        public void Wait() => finished.Wait();
+        /// <summary>Blocks until the task has run; a task that failed throws its exception here.</summary>
+        public void Wait()
+        {
+            finished.Wait();
+            if (error != null) ExceptionDispatchInfo.Throw(error);
+        }
     }
 
     public class Task<T> : Task
@@ -37,15 +44,11 @@ namespace UnityThreading
     {
         protected abstract void CheckAccessLimitation();
         internal abstract void AddTask(Task task);
-        public Task Dispatch(Action action)
+        public Task Dispatch(Action action) => Dispatch(Task.Create(action));
+        public Task<T> Dispatch<T>(Func<T> function) => (Task<T>)Dispatch(new Task<T>(function));
+        /// <summary>Runs a task made beforehand (AsTask) on this dispatcher.</summary>
+        public Task Dispatch(Task task)
         {
-            Task task = Task.Create(action);
-            AddTask(task);
-            return task;
-        }
-        public Task<T> Dispatch<T>(Func<T> function)
-        {
-            Task<T> task = new Task<T>(function);
             AddTask(task);
             return task;
         }
