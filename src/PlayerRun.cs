@@ -12,7 +12,7 @@ public class PlayerRun : MonoBehaviour
 	public static Action SwipeL, SwipeR;
 
 	[Header("RUN")]
-	public float Speed = 8f;
+	public float Speed = 5f;
 	public float SpeedUpStep = 0.02f;
 	public float SpeedUpEvery = 5f;
 	public float MaxTimeScale = 1.5f;
@@ -24,6 +24,7 @@ public class PlayerRun : MonoBehaviour
 	public float FuelUse = 20f;
 	public float TankFuelUse = 5f;
 	public float RocketFuelUse = 20f;
+	public float FireFuelUse = 5f;
 	public float Fuel;
 	public int StealAmount = 10;
 
@@ -100,8 +101,8 @@ public class PlayerRun : MonoBehaviour
 	{
 		GameIsRunning = true;
 		RunTime = 0f;
-		StatsSaved = false;
 		PauseScript.ShowPauseButton();
+		ResetItems();
 		ResumeTimeSpeedUp();
 	}
 
@@ -110,13 +111,15 @@ public class PlayerRun : MonoBehaviour
 		if (!GameIsRunning || isDead)
 			return;
 		RunTime += Time.deltaTime;
-		transform.position += Vector3.forward * Speed * Time.deltaTime;
+		// A kinematic body is the developer console's freeze: it holds the runner still.
+		if (!PlayerRig.isKinematic)
+			transform.position += Vector3.forward * Speed * Time.deltaTime;
 		if (Input.GetKeyDown(KeyCode.A))
 			Swipe(EasyTouch.SwipeType.Right);
 		if (Input.GetKeyDown(KeyCode.D))
 			Swipe(EasyTouch.SwipeType.Left);
 		isGrounded = Physics.Raycast(transform.position, Vector3.down, 1f);
-		if (PlayerRig.isKinematic)
+		if (!PlayerRig.isKinematic && !PlayerRig.useGravity)
 		{
 			Vector3 pos = transform.position;
 			pos.y = Mathf.MoveTowards(pos.y, GroundY + (isFlying ? FlyHeight : 0f), 5f * Time.deltaTime);
@@ -285,6 +288,12 @@ public class PlayerRun : MonoBehaviour
 			Verreckt();
 	}
 
+	void OnCollisionEnter(Collision collision)
+	{
+		if (collision.gameObject.CompareTag("Fail"))
+			Verreckt();
+	}
+
 	public void Verreckt()
 	{
 		if (isDead || StaticManager.GetManager().cantDie)
@@ -328,7 +337,7 @@ public class PlayerRun : MonoBehaviour
 
 	public void SaveStats()
 	{
-		if (StatsSaved)
+		if (StatsSaved || !isDead)
 			return;
 		StatsSaved = true;
 		CryptoPlayerPrefs.SetInt("DiamantenAll", CryptoPlayerPrefs.GetInt("DiamantenAll") + MenuScript.Gamas);
@@ -345,6 +354,12 @@ public class PlayerRun : MonoBehaviour
 
 	public void Verwandeln(ItemPopUp.ItemTypes type, bool instant, bool fromShop)
 	{
+		if (type == ItemPopUp.ItemTypes.Sandwich)
+		{
+			StopCoroutine("GrowUp");
+			StartCoroutine("GrowUp");
+			return;
+		}
 		EndAbilities();
 		isVerwandelt = true;
 		CurrentAnzugType = type;
@@ -441,6 +456,7 @@ public class PlayerRun : MonoBehaviour
 			return;
 		GameObject bullet = StaticManager.fireBulletPool.FastInstantiate(transform.position, Quaternion.Euler(-90f, 0f, 0f), null);
 		bullet.GetComponent<FireBullet>().PlayerScript = this;
+		UseFuel(FireFuelUse);
 	}
 
 	public void SpawnCopter()
