@@ -88,10 +88,11 @@ public static partial class Scenes
         return g;
     }
 
-    /// <summary>The player's smashing triggers: big (PlayerZerberst) and tank (TankTrigger) smash what they touch, for points.</summary>
+    /// <summary>The player's smashing triggers: big (PlayerZerberst) and tank (TankTrigger) smash what they touch, for points;
+    /// side cubes both smash through the cube's own ZerberstLaser.</summary>
     static void Smashers(GameObject zerberst, GameObject tank)
     {
-        zerberst.Add<ZerberstLaser>(z => { z.isZerberster = true; z.GivePoints = true; z.VerschonPlayer = true; z.VerschonItems = true; z.VerschonCopter = true; });
+        zerberst.Add<ZerberstLaser>(z => { z.isZerberster = true; z.isTankSuite = true; z.GivePoints = true; z.VerschonPlayer = true; z.VerschonItems = true; z.VerschonCopter = true; });
         tank.Add<ZerberstLaser>(z => { z.isZerberster = true; z.isTankSuite = true; z.GivePoints = true; z.VerschonPlayer = true; z.VerschonItems = true; });
     }
 

@@ -40,7 +40,11 @@ public static partial class Scenes
         Hazards(prefabs, player);
     }
 
-    /// <summary>A tile: 13 static core cubes along +z, its spawn point at the end, a GenTrigger at its start and a DeleteTrigger one tile past its end.</summary>
+    /// <summary>The track's triggers reach as high as a flying runner goes, whichever way the beam is turned.</summary>
+    static readonly Vector3 TrackTrigger = new Vector3(8, 8, 0.5f);
+
+    /// <summary>A tile: 13 static core cubes along +z, its spawn point at the end, a GenTrigger at its start and a DeleteTrigger
+    /// 11 past its end, where the items that the runner's HideTrigger hid on it (a 1 s hide) have gone back to their pools.</summary>
     static Tile TilePrefab(Transform parent, bool first)
     {
         GameObject root = Obj(first ? "StartTile" : "Tile", parent);
@@ -53,17 +57,17 @@ public static partial class Scenes
         }).ToArray();
         Transform spawnPoint = Obj("SpawnPoint", root.transform, new Vector3(0, 0, 13)).transform;
         GameObject gen = Obj("GenTrigger", root.transform, new Vector3(0, 0, first ? 7 : 1));
-        gen.Box(new Vector3(4, 4, 0.5f), true);
+        gen.Box(TrackTrigger, true);
         GenTrigger genTrigger = gen.Add<GenTrigger>();
         if (first)
             foreach (float z in new[] { 9f, 11f })
             {
                 GameObject more = Obj("GenTrigger", root.transform, new Vector3(0, 0, z));
-                more.Box(new Vector3(4, 4, 0.5f), true);
+                more.Box(TrackTrigger, true);
                 more.Add<GenTrigger>();
             }
-        GameObject delete = Obj("DeleteTrigger", root.transform, new Vector3(0, 0, 20));
-        delete.Box(new Vector3(4, 4, 0.5f), true);
+        GameObject delete = Obj("DeleteTrigger", root.transform, new Vector3(0, 0, 24));
+        delete.Box(TrackTrigger, true);
         delete.Add<DeleteTrigger>(d => { d.MainTile = root; d.startTile = first; });
         if (!first) root.Add<PoolObj>(p => p.poolItem = Pool(1));
         return root.Add<Tile>(t =>
@@ -94,6 +98,7 @@ public static partial class Scenes
             trigger.Box(CubeSize * 0.8f, true);
             trigger.Add<FailCollider>(f => f.MyCube = c);
             cube.ToDelete = trigger;
+            c.Add<ZerberstLaser>(z => { z.CanZerberst = true; z.MyCubeScript = cube; z.HitMobSpawnPos = c.transform; z.VerschonPlayer = true; z.VerschonItems = true; });
         }
         return c;
     }

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
     public const float FrameLength = 1f / 60f;
-    static bool registered;
+    static bool registered, loaded;
 
     public static void Main(string[] args)
     {
@@ -31,15 +31,30 @@ public static class Host
     {
         Application.isMobilePlatform = true;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        if (!registered) Scenes.Register();
+        if (!registered)
+        {
+            Scenes.Register();
+            SceneManager.sceneLoaded += (loadedScene, mode) => loaded = true;
+        }
         registered = true;
         SceneManager.LoadScene(scene);
-        Engine.Frame(0f);
+        Frame(0f);
     }
 
     public static void Wait(float seconds)
     {
-        for (float t = 0; t < seconds - 1e-4f; t += FrameLength) Engine.Frame(FrameLength);
+        for (float t = 0; t < seconds - 1e-4f; t += FrameLength) Frame(FrameLength);
+    }
+
+    /// <summary>Runs one frame; a frame that loads a scene is followed by the next, as in Unity, where input reaches a
+    /// new scene only after its Start and the destroys that Start asked for.</summary>
+    static void Frame(float seconds)
+    {
+        do
+        {
+            loaded = false;
+            Engine.Frame(seconds);
+        } while (loaded);
     }
 
     /// <summary>Runs one command and answers with the status line (or an error).</summary>
@@ -60,12 +75,19 @@ public static class Host
                 if (words[0] == "tap" || words[0] == "press") target.SendMessage("OnPress", true);
                 if (words[0] == "tap" || words[0] == "release") target.SendMessage("OnPress", false);
                 if (words[0] == "tap") target.SendMessage("OnClick");
-                Engine.Frame(FrameLength);
+                Frame(FrameLength);
                 break;
-            case "key": Input.Press(Enum.Parse<KeyCode>(arg, true)); Engine.Frame(FrameLength); break;
+            case "key": Input.Press(Enum.Parse<KeyCode>(arg, true)); Frame(FrameLength); break;
             case "swipe":
-                EasyTouch.Swipe(arg == "left" ? EasyTouch.SwipeType.Left : EasyTouch.SwipeType.Right, new Vector2(Screen.width / 2f, Screen.height / 2f));
-                Engine.Frame(FrameLength);
+                Vector2 start = words.Length > 3
+                    ? new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture))
+                    : new Vector2(Screen.width / 2f, Screen.height / 2f);
+                EasyTouch.Swipe(arg == "left" ? EasyTouch.SwipeType.Left : EasyTouch.SwipeType.Right, start);
+                Frame(FrameLength);
+                break;
+            case "app":
+                Engine.Broadcast("OnApplicationPause", arg == "pause");
+                Frame(FrameLength);
                 break;
             case "net":
                 Application.internetReachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -74,7 +96,7 @@ public static class Host
                 UIPopupList list = GameObject.Find(arg)?.GetComponent<UIPopupList>();
                 if (list == null) return "no popup list named " + arg;
                 list.value = string.Join(" ", words.Skip(2));
-                Engine.Frame(FrameLength);
+                Frame(FrameLength);
                 break;
             case "status": break;
             default: return "unknown command: " + words[0];

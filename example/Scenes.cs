@@ -51,7 +51,7 @@ public static partial class Scenes
         // Player
         GameObject playerObj = Obj("Player", position: new Vector3(0, 1, 0), tag: "Player");
         playerObj.Box(Vector3.one * 0.6f);
-        Rigidbody playerRig = playerObj.Kinematic();
+        Rigidbody playerRig = playerObj.Add<Rigidbody>(r => r.useGravity = false);
         PlayerRun player = playerObj.Add<PlayerRun>(p => p.PlayerRig = playerRig);
         GameObject model = Obj("Model", playerObj.transform);
         Animator animator = model.Add<Animator>();
@@ -243,7 +243,7 @@ public static partial class Scenes
 
         // Pause button and back screen
         pause.panelTween = Fade("PausePanel", ui);
-        Button("PauseButton", pause.panelTween.transform, () => pause.Pause(true));
+        Button("PauseButton", pause.panelTween.transform, () => pause.Pause(true)).gameObject.Add<PauseControl>(c => c.Menu = pause);
         PauseScreen_Manager back = Obj("PauseScreen", ui).Add<PauseScreen_Manager>();
         back.pauseScreen_TweenAlpha = Fade("BackScreen", back.transform);
         back.itemPivot = Obj("ItemPivot", ui);
@@ -263,22 +263,23 @@ public static partial class Scenes
 
         // In-game item panel
         ingame.ItemPreview = Part<UISprite>("ItemPreview", ingame.transform);
-        ingame.AvailibleItems = Enumerable.Range(0, 6).Select(i => new Texture2D()).ToArray();
+        ingame.AvailibleItems = Enumerable.Range(0, 7).Select(i => new Texture2D()).ToArray();
         ingame.AvailableItemTypes = new[] { ItemPopUp.ItemTypes.AirSuit, ItemPopUp.ItemTypes.BlackMesa, ItemPopUp.ItemTypes.FireSuit,
-            ItemPopUp.ItemTypes.TankSuit, ItemPopUp.ItemTypes.Rocket, ItemPopUp.ItemTypes.TimeSuit };
-        ingame.Prices = new[] { 500, 500, 750, 1000, 750, 1000 };
+            ItemPopUp.ItemTypes.TankSuit, ItemPopUp.ItemTypes.Rocket, ItemPopUp.ItemTypes.TimeSuit, ItemPopUp.ItemTypes.Sandwich };
+        ingame.Prices = new[] { 500, 500, 750, 1000, 750, 1000, 250 };
         ingame.PlayerScript = player;
         ingame.ItemCounterLabel = Label("ItemCounter", ingame.transform);
         ingame.PanelAplhaTween = Fade("ItemPanel", ingame.transform);
         ingame.SwitchTween = Scale("ItemSwitch", ingame.transform, Vector3.zero, Vector3.one);
         ingame.Title1Label = Label("Title1", ingame.transform);
         ingame.Title2Label = Label("Title2", ingame.transform);
-        ingame.Titel1 = ShopNames.Take(6).ToArray();
-        ingame.Titel2 = Enumerable.Repeat("", 6).ToArray();
+        ingame.Titel1 = ShopNames.Take(7).ToArray();
+        ingame.Titel2 = Enumerable.Repeat("", 7).ToArray();
+        ingame.TitelColors = Enumerable.Repeat(Color.white, 7).ToArray();
         ingame.PriceLabel = Label("ItemPrice", ingame.transform);
         ingame.FailBuy = Sound("failbuy");
         ingame.CamSource = camSource;
-        ingame.ItemsPreviews = ShopNames.Take(6).Select(n => Obj("Preview " + n, ingame.transform, active: false)).ToArray();
+        ingame.ItemsPreviews = ShopNames.Take(7).Select(n => Obj("Preview " + n, ingame.transform, active: false)).ToArray();
         ingame.ItemPivot = back.itemPivot.transform;
         ingame.Plus1 = Label("PlusOne", prefabs, "+1").gameObject;
         ingame.Minus1 = Label("MinusOne", prefabs, "-1").gameObject;
@@ -309,7 +310,7 @@ public static partial class Scenes
         smoke.Add<smokeglow>(g => g.glow = Part<ParticleSystem>("Glow", smoke.transform));
         smoke.Add<Animation>().Clip("Smoke", 2f, (0.2f, "EnableSmokeStart"), (1f, "SetEffectHigh"), (1.5f, "ResetEffect"), (1.9f, "DisableSmoke"))
             .clip = smoke.GetComponent<Animation>()["Smoke"].clip;
-        Obj("Beacon", mainTile.transform).Add<RandomColor>(r => r.MyRenderer = r.gameObject.Add<MeshRenderer>());
+        Obj("Beacon", mainTile.transform).Add<RandomColor>(r => { r.MyRenderer = r.gameObject.Add<MeshRenderer>(); r.NewColor.a = 1f; });
         caution.gameObject.tag = "Caution";
 
         // StaticManager, with the developer console
@@ -367,4 +368,12 @@ public static partial class Scenes
             c.loadingSprite = Part<UISprite>("LoadingSprite", ui);
         });
     }
+}
+
+/// <summary>The scene's pause control (a toggle): it reports its starting state, off, once when the scene starts.</summary>
+public class PauseControl : MonoBehaviour
+{
+    public PauseMenu Menu;
+
+    void Start() => Menu.Pause(false);
 }
