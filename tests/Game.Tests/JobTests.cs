@@ -73,9 +73,11 @@ public class JobTests
         Play.Wait(0.3f);
         Assert.Equal(ItemPopUp.ItemTypes.AirSuit, Play.Player.CurrentAnzugType);
         Play.Do("press Fly");
-        Play.Wait(1f);
+        int spawned = StaticManager.globalGeneratorScript.SpawnedTiles;
+        Play.Wait(3f);
         Assert.True(Play.Player.isFlying);
         Assert.True(Play.Player.transform.position.y > 2f);
+        Assert.True(StaticManager.globalGeneratorScript.SpawnedTiles > spawned, "the track grows under a flying runner");
         Assert.True(Play.Player.Fuel < Play.Player.MaxFuel);
         Play.Do("release Fly");
         Play.Wait(1f);
@@ -108,7 +110,16 @@ public class JobTests
         GameObject gap = StaticManager.gapTriggerPool.FastInstantiate(Play.Player.transform.position + Vector3.forward, Quaternion.identity, null);
         Play.Wait(0.5f);
         Assert.True(Play.Player.isDead);
-        Assert.False(Play.Player.PlayerRig.isKinematic);
+        Assert.True(Play.Player.PlayerRig.useGravity);
+    }
+
+    [Fact]
+    public void Job07_ASolidFailBodyEndsTheRun()
+    {
+        Play.Run();
+        Play.FailAhead().GetComponent<BoxCollider>().isTrigger = false;
+        Play.Wait(0.5f);
+        Assert.True(Play.Player.isDead);
     }
 
     [Fact]
@@ -118,10 +129,11 @@ public class JobTests
         Play.FailAhead();
         Play.Wait(2f);
         Play.Do("tap Replay");
-        Play.Wait(0.1f);
         Assert.True(ReplayOrNot.GetInstance().isReplay);
         Assert.False(Play.Player.isDead);
         Assert.True(StaticManager.globalEndscreenScript.countdownObj.activeSelf);
+        Play.Do("tap Play");
+        Assert.False(Play.Player.GameIsRunning, "the countdown starts the run, not the menu's Play");
         Play.Wait(7f);
         Assert.True(Play.Player.GameIsRunning);
     }
@@ -142,16 +154,18 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_TheInGameItemPutsOnAStockedSuit()
+    public void Job10_TheInGameItemPutsOnAStockedSuitOrMakesTheRunnerBig()
     {
         Play.Load();
-        CryptoPlayerPrefsX.SetIntArray("StockItems", new[] { 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0 });
+        CryptoPlayerPrefsX.SetIntArray("StockItems", new[] { 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 0 });
         Play.Do("tap Play");
-        Play.Player.ResetItems();
         Play.Wait(0.5f);
         Play.Do("tap Item");
         Assert.Equal(ItemPopUp.ItemTypes.FireSuit, Play.Player.CurrentAnzugType);
         Assert.Equal(0, CryptoPlayerPrefsX.GetIntArray("StockItems")[2]);
+        Play.Do("tap Item");
+        Assert.True(Play.Player.isBig);
+        Assert.Equal(0, CryptoPlayerPrefsX.GetIntArray("StockItems")[6]);
     }
 
     [Fact]
@@ -233,8 +247,7 @@ public class JobTests
         Play.Wait(0.1f);
         Assert.Equal("NoInternet", SceneManager.GetActiveScene().name);
         Play.Do("net on");
-        Engine.Broadcast("OnApplicationPause", false);
-        Play.Wait(0.1f);
+        Play.Do("app resume");
         Assert.Equal("MainGame", SceneManager.GetActiveScene().name);
         Sync.quitWhenNoInternet = false;
     }
@@ -259,6 +272,14 @@ public class JobTests
         Assert.Equal(3, StaticManager.GetManager().testTrap);
         Play.Do("tap ResetPrefs");
         Assert.Equal(0, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+        Play.Do("tap Play");
+        Play.Do("tap Freeze");
+        float z = Play.Player.transform.position.z;
+        Play.Wait(0.5f);
+        Assert.Equal(z, Play.Player.transform.position.z);
+        Play.Do("tap Unfreeze");
+        Play.Wait(0.5f);
+        Assert.True(Play.Player.transform.position.z > z);
     }
 
     [Fact]
@@ -273,6 +294,18 @@ public class JobTests
     }
 
     [Fact]
+    public void Job18_AFailingTaskThrowsToItsCallerAndAMadeTaskRunsWhenDispatched()
+    {
+        Action fail = () => throw new InvalidOperationException("broken");
+        UnityThreading.Task failed = fail.RunAsync();
+        Assert.Throws<InvalidOperationException>(() => failed.Wait());
+        Func<int> answer = () => 42;
+        Task<int> made = answer.AsTask();
+        UnityThreadHelper.TaskDistributor.Dispatch(made);
+        Assert.Equal(42, made.Result);
+    }
+
+    [Fact]
     public void Job19_PresentationScriptsRunWithTheScene()
     {
         Play.Load();
@@ -283,6 +316,7 @@ public class JobTests
         Assert.Null(GameObject.Find("PrewarmUi"));
         Assert.Equal(Play.Player.transform.position.z, GameObject.Find("RocketEffect").transform.position.z, 1);
         Assert.NotEqual(Color.white, GameObject.Find("Beacon").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(1f, GameObject.Find("Beacon").GetComponent<MeshRenderer>().material.color.a);
         StaticManager.ReloadScene();
         Play.Wait(0.1f);
         Assert.Same(music, GameObject.Find("BackgroundMusic"));

@@ -14,7 +14,6 @@ public static class Play
         Sync.quitWhenNoInternet = false;
         Sync.adMode = 0;
         Configuration.showingAfterThisReplays = 3;
-        PauseMenu.paused = false;
         Host.Start("NoInternet");
         PlayerPrefs.DeleteAll();
         Random.InitState(7);
