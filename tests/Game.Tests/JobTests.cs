@@ -270,8 +270,6 @@ public class JobTests
         Play.Do("select TrapList Trap 3");
         Assert.True(StaticManager.GetManager().testTraps);
         Assert.Equal(3, StaticManager.GetManager().testTrap);
-        Play.Do("tap ResetPrefs");
-        Assert.Equal(0, CryptoPlayerPrefs.GetInt("DiamantenAll"));
         Play.Do("tap Play");
         Play.Do("tap Freeze");
         float z = Play.Player.transform.position.z;
@@ -280,6 +278,8 @@ public class JobTests
         Play.Do("tap Unfreeze");
         Play.Wait(0.5f);
         Assert.True(Play.Player.transform.position.z > z);
+        Play.Do("tap ResetPrefs");
+        Assert.Equal(0, CryptoPlayerPrefs.GetInt("DiamantenAll"));
     }
 
     [Fact]
