@@ -131,17 +131,17 @@ public static partial class Scenes
         pressTrigger.Add<PressCubeTrigger>(t => t.PressScript = press);
         FastPoolManager.CreatePool(6, pressCube.gameObject);
 
-        // 7 laser cube: the real cube's spawn clip swaps in the laser trap; AllLaser starts, stops and ends the lasers
+        // 7 laser cube: the spawn clip on its mesh, which CubeScript.Show starts, swaps in the laser trap; AllLaser starts, stops and ends the lasers
         CubeScript laserCube = HazardCube(prefabs, "LaserCube", 7);
         GameObject realCube = Child(laserCube.gameObject, "RealCube");
         GameObject trapCube = Child(laserCube.gameObject, "TrapCube", active: false);
         GameObject rotator = Child(trapCube, "Rotator");
         LaserRotator laserRotator = rotator.Add<LaserRotator>();
-        // The shown laser cube lies as the template cube does: its lasers then point up and down from the beam.
-        GameObject laser1 = Child(rotator, "Laser1", "Fail", position: CubeLocal(new Vector3(0, 2, 0)), active: false);
-        laser1.Box(new Vector3(3, 0.3f, 0.3f), true);
-        GameObject laser2 = Child(rotator, "Laser2", "Fail", position: CubeLocal(new Vector3(0, -2, 0)), active: false);
-        laser2.Box(new Vector3(3, 0.3f, 0.3f), true);
+        // LaserCube.OnEnable turns the trap to (0, -180, 0), which keeps its up axis up: its lasers point up and down from the beam.
+        GameObject laser1 = Child(rotator, "Laser1", "Fail", position: new Vector3(0, 2, 0), active: false);
+        laser1.Box(new Vector3(0.3f, 3, 0.3f), true);
+        GameObject laser2 = Child(rotator, "Laser2", "Fail", position: new Vector3(0, -2, 0), active: false);
+        laser2.Box(new Vector3(0.3f, 3, 0.3f), true);
         LaserCube laserScript = trapCube.Add<LaserCube>(l =>
         {
             l.MyAnimation = trapCube.Add<Animation>().Clip("AllLaser", 9f, (1f, "StartLaser"), (7f, "StopLaser"), (8.5f, "Normal"));
@@ -167,9 +167,9 @@ public static partial class Scenes
             z.cubeScript = laserCube;
             z.MyAudioSource = laserScript.MyAudio;
         }).Fill(player);
-        Animation spawn = realCube.Add<Animation>().Clip("SpawnLaserCube", 1f, (0.99f, "ReplaceWithStachel"));
+        Animation spawn = laserCube.MyMesh.GetComponent<Animation>().Clip("SpawnLaserCube", 1f, (0.99f, "ReplaceWithStachel"));
         spawn.clip = spawn["SpawnLaserCube"].clip;
-        realCube.Add<AnimationEvents>(a => { a.MyModel = spawn; a.TrapBox = trapCube; a.MyCubeScript = laserCube; a.MainObject = laserCube.gameObject; a.resetStart = false; }).Fill(player);
+        laserCube.MyMesh.Add<AnimationEvents>(a => { a.MyModel = spawn; a.TrapBox = trapCube; a.MyCubeScript = laserCube; a.MainObject = laserCube.gameObject; a.resetStart = false; }).Fill(player);
         laserCube.gameObject.Add<LaserCubeMainObj>(m => { m.realCube = realCube; m.trapCube = trapCube; m.trapCubeChild = rotator; m.laserCubeScript = laserScript; });
         FastPoolManager.CreatePool(7, laserCube.gameObject);
 
