@@ -18,6 +18,10 @@ public class BombTrigger : MonoBehaviour
 				other.GetComponent<BulletScript>().SelfDestruct();
 				BombScript.Zerberst();
 			}
+			if (other.CompareTag("PlayerZerberst"))
+			{
+				BombScript.Zerberst();
+			}
 			// Disables the trigger so later contacts during knockback or explosion are ignored.
 			base.gameObject.SetActive(false);
 		}

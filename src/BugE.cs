@@ -86,6 +86,12 @@ public class BugE : MonoBehaviour, IFastPoolItem
 	public float antennenDistanceDown = 0.5f;
 	private float edge = 1.5f;
 	private float edge2 = 3f;
+	private int defaultLayer;
+
+	void Awake()
+	{
+		defaultLayer = gameObject.layer;
+	}
 
 
 
@@ -117,6 +123,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 		EbugModel.localEulerAngles = Vector3.zero;
 
 		bottomZerberster.SetActive(false);
+		Stream.gameObject.SetActive(true);
 
 		aufkommCubeDistance = 0;
 
@@ -171,6 +178,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 
 
 		transform.rotation = Quaternion.Euler(0,-180,0);
+		gameObject.layer = defaultLayer;
 
 		MyRig.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX;
 
@@ -679,7 +687,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 				if (pos.x >= -edge) {
 					return true;
 				}		
-				if(pos.x <= -edge && pos.x >= -edge) {
+				if(pos.x <= -edge && pos.x >= -edge2) {
 					return true;
 				}
 
@@ -689,7 +697,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 					return true;
 				}
 
-				if(pos.x >= edge && pos.x <= edge){
+				if(pos.x >= edge && pos.x <= edge2){
 					return true;
 				}
 

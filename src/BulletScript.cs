@@ -86,6 +86,7 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
         if (OnHitEffect != null)
         {
             OnHitEffect.transform.parent = null;
+            OnHitEffect.transform.position = transform.position;
             OnHitEffect.Play();
         }
 

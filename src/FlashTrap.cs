@@ -113,6 +113,8 @@ public class FlashTrap : MonoBehaviour , IFastPoolItem {
     { 
         transform.parent = null;
         transform.position = Vector3.zero; 
+        MyRig.isKinematic = true;
+        MyRig.useGravity = false;
         // Must be cleared, or Spawn, StartIdle and Hide would do nothing on the next use.
         died = false;
         LoopSource.Stop();
@@ -199,6 +201,7 @@ public class FlashTrap : MonoBehaviour , IFastPoolItem {
     {
         if (Spawned)
         {
+            Spawned = false;
             PlayerScript.AufFlashen();
             PlayerScript.AddPlus25();
 

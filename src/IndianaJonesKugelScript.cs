@@ -289,5 +289,7 @@ public class IndianaJonesKugelScript : MonoBehaviour, IFastPoolItem {
 		BaseLineRotation.from = Vector3.zero;
 		BaseLineRotation.to = Vector3.zero;
 		MyRig.useGravity = true;
+		MyRig.mass = 1;
+		MyRig.interpolation = RigidbodyInterpolation.None;
 	}
 }

@@ -140,6 +140,8 @@ public class LaserCube : MonoBehaviour
             return;
         // Stopping and unmuting before Play restarts the alert sound from the beginning even if it
         // was already playing.
+        StopAllCoroutines();
+        MyAudio.volume = 1;
         MyAudio.Stop();
         MyAudio.mute = false;
 		MyAudio.enabled = true;

@@ -104,6 +104,10 @@ public class Parasite : MonoBehaviour, IFastPoolItem {
 		// first.
 		StopAllCoroutines ();
 		isDead = false;
+		Active = false;
+		Stop = false;
+		isAtacking = false;
+		IstAmZerberst = false;
 		StaticManager.globalPlayerScript.PlayCaution();
 		StartCoroutine("StartSequence");
 		// Rotates 180° relative to the current rotation on every reuse.

@@ -64,6 +64,8 @@ public class Rocket : MonoBehaviour, IFastPoolItem {
 	}
 	
 	public void DieNow(){
+		if(died)
+			return;
 		StopAllCoroutines();
 		StartCoroutine("Die");
 	}

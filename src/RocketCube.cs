@@ -42,11 +42,12 @@ public class RocketCube : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Resets all state for pooled reuse: colliders on, thrusters stopped, trigger hidden, and a
-	/// fresh opening delay started.
+	/// Resets all state for pooled reuse: the body added by Zerberst removed, colliders on,
+	/// thrusters stopped, trigger hidden, and a fresh opening delay started.
 	/// </summary>
 	void OnEnable(){
 		StopAllCoroutines();
+		Destroy(NewRig);
 		Root.localEulerAngles = new Vector3(-90f, 0f, 0f);
 		StartCoroutine("OpenDelay");
 		for(int i = 0; i < Colliders.Length; i++){
@@ -88,9 +89,9 @@ public class RocketCube : MonoBehaviour {
 		
 			StaticManager.globalPlayerScript.AufFlashen();
 			MyAnimations.Stop("Idle");
-			// AddComponent returns the new body, and calling this twice on the same transform
-			// would add nothing new, so GetComponent then finds the body added here. Positions x
-			// and z are frozen, as is all rotation, so the cube can only fall along y.
+			// AddComponent returns the new body, and GetComponent then finds the body added here;
+			// OnEnable removes it again for the next use. Positions x and z are frozen, as is all
+			// rotation, so the cube can only fall along y.
 			MainTransform.gameObject.AddComponent<Rigidbody>();
 			NewRig = MainTransform.GetComponent<Rigidbody>();
 			NewRig.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;	

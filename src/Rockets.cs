@@ -25,7 +25,8 @@ public class Rockets : MonoBehaviour {
 	
 	public float Distance, zpos;
 	
-	void Start () {
+	void OnEnable () {
+		StartPhaseEnd = false;
 		StartCoroutine(StartPhaseQuit());
 		if(StartLookAt != null){
 			MyTrans.LookAt(StartLookAt);

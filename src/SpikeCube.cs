@@ -22,7 +22,7 @@ public class SpikeCube : MonoBehaviour , IFastPoolItem
         EnableTriggers(false);
         StaticManager.globalPlayerScript.PlayCaution();
         activeTrigger.SetActive(true);
-        deadTrigger.SetActive(true);
+        deadTrigger.SetActive(false);
 	}
 
     void EnableTriggers(bool enable)
@@ -30,7 +30,7 @@ public class SpikeCube : MonoBehaviour , IFastPoolItem
         deadTrigger.SetActive(enable);
         if (deadTrigger2 != null)
         {
-            deadTrigger2.SetActive(true);
+            deadTrigger2.SetActive(enable);
         }
     }
 

@@ -326,7 +326,7 @@ public class ZerberstLaser : MonoBehaviour
                     return;
                 }
                 // Static cubes are never smashed by non-spike hits.
-                if (MyCubeScript.isStaticCube)
+                if (MyCubeScript != null && MyCubeScript.isStaticCube)
                 {
                     return;
                 }
