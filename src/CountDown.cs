@@ -37,7 +37,7 @@ public class CountDown : MonoBehaviour
 
         readyLabel_ScaleTween.PlayForward();
         
-        yield return new WaitForSeconds(countdownLabel_ScaleTween.duration);
+        yield return new WaitForSeconds(readyLabel_ScaleTween.duration);
 
         countdownLabel_ScaleTween.PlayForward();
         

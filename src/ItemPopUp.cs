@@ -70,6 +70,7 @@ public class ItemPopUp : MonoBehaviour, IFastPoolItem
         // A reused instance may still carry coroutines from its previous life, so they are stopped
         // before anything new starts.
         StopAllCoroutines();
+        FailSoundPlayed = false;
     }
 
     void OnDrawGizmosSelected()
@@ -445,8 +446,7 @@ public class ItemPopUp : MonoBehaviour, IFastPoolItem
 			ZerberstParticle.Play ();
 
 
-		// This flag is not cleared in OnFastDestroy, so each instance plays the fail sound at most
-		// once across all of its reuses.
+		// Cleared in OnFastInstantiate, so each use of an instance plays the fail sound at most once.
 		if (!FailSoundPlayed)
 		{
 			MenuScript = Camera.main.GetComponent<Menu>();

@@ -41,7 +41,8 @@ public class NGUIControlls : MonoBehaviour {
 		async = SceneManager.LoadSceneAsync ("MainGame");
 		// Activation is held back until ActivateScene sets it to true.
 		async.allowSceneActivation = false;
-		yield return async.isDone;
+		while (async.progress < 0.9f)
+			yield return null;
 		SceneManager.UnloadScene ("Tutorial");
 		ActivateScene ();
 	}

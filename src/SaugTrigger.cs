@@ -11,8 +11,7 @@ public class SaugTrigger : MonoBehaviour {
 			// Every item except sandwiches is pulled toward the player; the item must carry an
 			// ItemPopUp component or this throws.
 			if(other.GetComponent<ItemPopUp>().ItemType != ItemPopUp.ItemTypes.Sandwich){
-				other.gameObject.AddComponent<Hinzieh>();
-				other.GetComponent<Hinzieh>().Player = Player;
+				other.gameObject.AddComponent<Hinzieh>().Player = Player;
 			}
 		}
 	}

@@ -35,7 +35,7 @@ public class ShowTrigger : MonoBehaviour
 		}
 		else
 		{
-			if (other.GetComponent<CubeScript>() != null && other.CompareTag("Boden")|| other.CompareTag("Cube"))
+			if (other.GetComponent<CubeScript>() != null && (other.CompareTag("Boden")|| other.CompareTag("Cube")))
 			{
 				other.GetComponent<CubeScript>().Hide();
 			}

@@ -284,6 +284,9 @@ public class StaticManager : MonoBehaviour
             case 47:
                 workerFireHit.FastDestroy(gm);
                 break;
+            case 48:
+                fakeCubePool.FastDestroy(gm);
+                break;
             default:
                 if (printsEnabled)
                     Debug.Log("DESTROY => " + gm.name + " => NO POOL FOUND");

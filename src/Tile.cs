@@ -191,10 +191,9 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 			if(TakenCubes[i] != null && TakenCubes[i].transform.parent != MyTransform){
 				CubeScript tmpCubescript =	TakenCubes[i].GetComponent<CubeScript>();
 
-				// Returns from the whole method, not just this slot, so later slots wait for the
-				// next Update.
+				// Skips only this slot; later slots are still checked.
 				if(tmpCubescript!= null && tmpCubescript.zerbersted || tmpCubescript.poolItem.myId != 3){
-					return;
+					continue;
 				}
 				PoolObj MyPool = TakenCubes[i].GetComponent<PoolObj>();
 				if(MyPool != null && TakenCubes[i].activeInHierarchy){
@@ -341,9 +340,11 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 				}
 			}
 
-			// Runs on every non-first fill, even after the event branches above already placed
-			// cubes, so a tile can receive Amount cubes more than once.
-			InstanceCubes ();
+			// With events on, the branches above already placed the cubes; only a tile without
+			// events gets them here.
+			if(!GenerateEvents){
+				InstanceCubes ();
+			}
 			InstanceItems ();
 			#endregion
 		}

@@ -55,8 +55,8 @@ public class WalkSounds : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Big and normal clips share footnumber; switching isBig while the index is past the shorter
-	/// array's end can index out of range.
+	/// Big and normal clips share footnumber; after a switch of isBig an index past the shorter
+	/// array's end wraps onto it.
 	/// </summary>
 	public void PlayFootStep () {
 		
@@ -67,9 +67,9 @@ public class WalkSounds : MonoBehaviour {
 
 
 			if(isBig){
-				Speaker.PlayOneShot(BigSounds[footnumber]);
+				Speaker.PlayOneShot(BigSounds[footnumber % BigSounds.Length]);
 				footnumber ++;
-				if(footnumber == BigSounds.Length){
+				if(footnumber >= BigSounds.Length){
 
 					footnumber = 0;
 				}
@@ -77,9 +77,9 @@ public class WalkSounds : MonoBehaviour {
 			}
 			else{
 				
-				Speaker.PlayOneShot(NormalSounds[footnumber]);
+				Speaker.PlayOneShot(NormalSounds[footnumber % NormalSounds.Length]);
 				footnumber ++;
-				if(footnumber == NormalSounds.Length){
+				if(footnumber >= NormalSounds.Length){
 					
 					footnumber = 0;
 				}

@@ -194,6 +194,7 @@ namespace UnityEngine
         internal const float Deg2Rad = PI / 180f;
         internal const float Rad2Deg = 180f / PI;
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
