@@ -26,7 +26,7 @@ public class Sync : MonoBehaviour {
 	}
 
 	void Start () {
-		SyncNow ();
+		StartCoroutine (SyncCoroutine ());
 	}
     void OnEnable()
     {
@@ -34,7 +34,7 @@ public class Sync : MonoBehaviour {
     }
     void SceneManager_sceneLoaded(UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode arg1)
     {
-        SyncNow();
+        StartCoroutine(SyncCoroutine());
     }
     void OnDisable()
     {
@@ -45,33 +45,31 @@ public class Sync : MonoBehaviour {
 		float start = Time.time;
         if (StaticManager.printsEnabled)
 		    Debug.Log ("--- Sync Start ---");
-		WWW www = new WWW (url);
-		do {
-			yield return null;
-		} while (!www.isDone);
-		if (!string.IsNullOrEmpty (www.error)) {
-            if (StaticManager.printsEnabled)
-			    Debug.Log ("SYNC ERROR => " + www.error);
-			yield break;
+		using (WWW www = new WWW (url)) {
+			do {
+				yield return null;
+			} while (!www.isDone);
+			if (!string.IsNullOrEmpty (www.error)) {
+	            if (StaticManager.printsEnabled)
+				    Debug.Log ("SYNC ERROR => " + www.error);
+				yield break;
+			}
+			Read (www.text);
+			if (StaticManager.printsEnabled)
+			    Debug.Log ("SYNC TIME => " + (Time.time - start));
 		}
-		Read (www.text);
-		if (StaticManager.printsEnabled)
-		    Debug.Log ("SYNC TIME => " + (Time.time - start));
-		www.Dispose ();
 	}
 	public void SyncNow()
 	{
 		HttpWebRequest request = (HttpWebRequest)WebRequest.Create (url);
 		request.Credentials = CredentialCache.DefaultCredentials;
-		HttpWebResponse response = (HttpWebResponse)request.GetResponse ();
-		Stream stream = response.GetResponseStream ();
-		StreamReader reader = new StreamReader (stream, System.Text.Encoding.UTF8);
-		String responseString = reader.ReadToEnd ();
-        if (StaticManager.printsEnabled)
-		    print ("ERGEBNIS " + responseString);
-		Read (responseString);
-		response.Close ();
-		reader.Close ();
+		using (HttpWebResponse response = (HttpWebResponse)request.GetResponse ())
+		using (StreamReader reader = new StreamReader (response.GetResponseStream (), System.Text.Encoding.UTF8)) {
+			String responseString = reader.ReadToEnd ();
+	        if (StaticManager.printsEnabled)
+			    print ("ERGEBNIS " + responseString);
+			Read (responseString);
+		}
 	}
 	public void Read(string json)
 	{

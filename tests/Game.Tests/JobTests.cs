@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,11 +26,26 @@ public class JobTests
     {
         Play.Run(cantDie: true);
         StaticManager.GetManager().SetTrap(2);
-        Play.Wait(8f);
         Generator generator = StaticManager.globalGeneratorScript;
+        generator.Amount = 3;
+        Play.Wait(8f);
         Assert.True(generator.SpawnedTiles >= 6);
         Assert.InRange(generator.activeTiles, 2, generator.maxActiveTiles);
         Assert.True(generator.Count >= 5);
+        Tile[] eventTiles = Enumerable.Range(0, generator.MainTile.childCount).Select(i => generator.MainTile.GetChild(i).GetComponent<Tile>())
+            .Where(tile => tile != null && tile.GenerateEvents).ToArray();
+        Assert.NotEmpty(eventTiles);
+        Assert.All(eventTiles, tile => Assert.InRange(tile.realAmount, 1, tile.Amount));
+
+        GameObject plain = new GameObject("PlainCube") { tag = "Cube" };
+        plain.AddComponent<BoxCollider>();
+        plain.transform.position = Play.Player.transform.position + Vector3.down;
+        System.IO.TextWriter stderr = Console.Error;
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        Console.SetError(errors);
+        try { Play.Wait(1.5f); }
+        finally { Console.SetError(stderr); }
+        Assert.DoesNotContain("ShowTrigger", errors.ToString());
     }
 
     [Fact]
@@ -204,36 +220,58 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_EveryLoadGetsTheServedSettings()
+    public void Job14_EveryLoadGetsTheServedSettingsAndASilentServerHoldsNoFrame()
     {
+        System.Net.IWebProxy before = System.Net.Http.HttpClient.DefaultProxy;
+        System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        silent.Start();
         string file = System.IO.Path.GetTempFileName();
         System.IO.File.WriteAllText(file, "{\"test\":true,\"internetQuit\":false,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new Thread(() => SettingsServer.Main(new[] { file, port.ToString() })) { IsBackground = true }.Start();
-        Thread.Sleep(200);
-        System.Net.IWebProxy before = System.Net.WebRequest.DefaultWebProxy;
-        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:" + port);
         try
         {
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
             Play.Load();
+            Play.Wait(0.5f);
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), "the load waited for the silent server");
+            Assert.False(Sync.isTest);
+
+            silent.Stop();
+            silent.Start();
+            int port = ((System.Net.IPEndPoint)silent.LocalEndpoint).Port;
+            silent.Stop();
+            new Thread(() => SettingsServer.Main(new[] { file, port.ToString() })) { IsBackground = true }.Start();
+            Thread.Sleep(200);
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + port);
+            int synced = Sync.synced;
+            Play.Load();
+            WaitForSync(synced + 1);
             Assert.True(Sync.isTest);
             Assert.Equal(2, Sync.adMode);
             Assert.Equal("ours", Sync.adModeAd);
             Assert.Equal(5, Configuration.showingAfterThisReplays);
-            Play.Wait(0.1f);
-            int synced = Sync.synced;
+            WaitForSync(synced + 2);
+            synced = Sync.synced;
             StaticManager.ReloadScene();
-            Play.Wait(0.1f);
+            WaitForSync(synced + 1);
             Assert.Equal(synced + 1, Sync.synced);
         }
         finally
         {
-            System.Net.WebRequest.DefaultWebProxy = before;
+            silent.Stop();
+            System.Net.Http.HttpClient.DefaultProxy = before;
             Sync.isTest = false;
             Configuration.showingAfterThisReplays = 3;
+        }
+    }
+
+    /// <summary>Runs frames until the settings have been read that often (the request runs beside the frames).</summary>
+    static void WaitForSync(int count)
+    {
+        for (int i = 0; i < 300 && Sync.synced < count; i++)
+        {
+            Thread.Sleep(10);
+            Play.Wait(Host.FrameLength);
         }
     }
 
