@@ -138,8 +138,9 @@ public class LaserCube : MonoBehaviour
 	{
         if (isDead)
             return;
-        // Stopping and unmuting before Play restarts the alert sound from the beginning even if it
-        // was already playing.
+        // A fade left by an earlier StopLaser is ended and the volume restored. Stopping and
+        // unmuting before Play restarts the alert sound from the beginning even if it was already
+        // playing.
         StopAllCoroutines();
         MyAudio.volume = 1;
         MyAudio.Stop();

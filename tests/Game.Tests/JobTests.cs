@@ -222,26 +222,26 @@ public class JobTests
     [Fact]
     public void Job14_EveryLoadGetsTheServedSettingsAndASilentServerHoldsNoFrame()
     {
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, "{\"test\":true,\"internetQuit\":false,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new Thread(() => SettingsServer.Main(new[] { file, port.ToString() })) { IsBackground = true }.Start();
+        Thread.Sleep(200);
         System.Net.IWebProxy before = System.Net.Http.HttpClient.DefaultProxy;
         System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         silent.Start();
-        string file = System.IO.Path.GetTempFileName();
-        System.IO.File.WriteAllText(file, "{\"test\":true,\"internetQuit\":false,\"adMode\":2,\"adID\":\"ours\",\"refresh\":5,\"finito\":false}");
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
         try
         {
-            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
             System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
             Play.Load();
             Play.Wait(0.5f);
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), "the load waited for the silent server");
             Assert.False(Sync.isTest);
 
-            silent.Stop();
-            silent.Start();
-            int port = ((System.Net.IPEndPoint)silent.LocalEndpoint).Port;
-            silent.Stop();
-            new Thread(() => SettingsServer.Main(new[] { file, port.ToString() })) { IsBackground = true }.Start();
-            Thread.Sleep(200);
             System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + port);
             int synced = Sync.synced;
             Play.Load();
