@@ -33,7 +33,7 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 
 	private float radius = 1f;
 
-	private bool DoDemage;
+	private bool DoDamage;
 
 	private void Start()
 	{
@@ -53,19 +53,19 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 		Shadow.SetActive(false);
 		dead = false;
 		MyAnimation["Idle"].speed = Random.Range(0.45f, 2f);
-		DoDemage = false;
+		DoDamage = false;
 		StaticManager.globalPlayerScript.PlayCaution();
 	}
 
 	public void OnFastDestroy()
 	{
-		base.transform.parent = null;
-		base.transform.position = Vector3.zero;
+		transform.parent = null;
+		transform.position = Vector3.zero;
 		MyRig.isKinematic = true;
 		MyRig.useGravity = false;
 		MyParticles[0].Stop();
 		MyParticles[1].Stop();
-		DoDemage = false;
+		DoDamage = false;
 		ResetAnim();
 	}
 
@@ -103,7 +103,7 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 			PlayerScript.AddPlus25();
 			HitEffect.Play();
 			Shadow.SetActive(false);
-			base.transform.parent = null;
+			transform.parent = null;
 			PlayerScript.AufFlashen();
 			MyRig.isKinematic = false;
 			MyRig.useGravity = true;
@@ -114,15 +114,14 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 			MyRig.mass = 2f;
 			// Picks a side at random; negative turns 45 degrees and pushes right, otherwise turns
 			// the other way and pushes left.
-			float num = Random.Range(-1f, 1f);
-			if (num < 0f)
+			if (Random.Range(-1f, 1f) < 0f)
 			{
-				base.transform.Rotate(Vector3.up * 45f);
+				transform.Rotate(Vector3.up * 45f);
 				MyRig.AddForce(Vector3.right * sideforce, ForceMode.Force);
 			}
 			else
 			{
-				base.transform.Rotate(Vector3.up * -45f);
+				transform.Rotate(Vector3.up * -45f);
 				MyRig.AddForce(Vector3.right * -sideforce, ForceMode.Force);
 			}
 			MyRig.AddForce(Vector3.up * 25f, ForceMode.Impulse);
@@ -133,46 +132,46 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 	private IEnumerator reset()
 	{
 		yield return new WaitForSeconds(0.2f);
-		DoDemage = false;
+		DoDamage = false;
 		dead = true;
 	}
 
 	public void Exlpode()
 	{
-		DoDemage = true;
-		Collider[] array = Physics.OverlapSphere(base.transform.position, radius);
-		for (int i = 0; i < array.Length; i++)
+		DoDamage = true;
+		Collider[] hits = Physics.OverlapSphere(transform.position, radius);
+		for (int i = 0; i < hits.Length; i++)
 		{
-			GameObject gameObject = array[i].gameObject;
-			if (gameObject.CompareTag("Player"))
+			GameObject hit = hits[i].gameObject;
+			if (hit.CompareTag("Player"))
 			{
 				PlayerScript.Verreckt();
 			}
-			if (gameObject.CompareTag("Item"))
+			if (hit.CompareTag("Item"))
 			{
-				gameObject.GetComponent<ItemPopUp>().Fail(false);
+				hit.GetComponent<ItemPopUp>().Fail(false);
 			}
-			if (gameObject.CompareTag("DestroyHelper"))
+			if (hit.CompareTag("DestroyHelper"))
 			{
-				gameObject.GetComponent<DestroyHelper>().DieItem();
+				hit.GetComponent<DestroyHelper>().DieItem();
 			}
-			if (gameObject.CompareTag("Boden"))
+			if (hit.CompareTag("Boden"))
 			{
 				// Tiles on layer 8 get no gap trigger, only the broken cube.
-				if (gameObject.gameObject.layer != 8)
+				if (hit.layer != 8)
 				{
-					GameObject gameObject2 = StaticManager.gapTriggerPool.FastInstantiate(gameObject.transform.position, Quaternion.identity, gameObject.transform.parent);
-					gameObject2.transform.position = gameObject.transform.position;
-					gameObject2.transform.parent = gameObject.transform.parent;
+					GameObject gapTrigger = StaticManager.gapTriggerPool.FastInstantiate(hit.transform.position, Quaternion.identity, hit.transform.parent);
+					gapTrigger.transform.position = hit.transform.position;
+					gapTrigger.transform.parent = hit.transform.parent;
 				}
-				GameObject go = StaticManager.brokenCubePool.FastInstantiate(gameObject.transform.position, Quaternion.identity, null);
+				StaticManager.brokenCubePool.FastInstantiate(hit.transform.position, Quaternion.identity, null);
 				// Returns this bomb to its pool on each floor hit, before the loop finishes with
 				// the remaining colliders.
-				StaticManager.bombPool.FastDestroy(base.gameObject);
-				CubeScript component = gameObject.GetComponent<CubeScript>();
-				if (component != null)
+				StaticManager.bombPool.FastDestroy(gameObject);
+				CubeScript cube = hit.GetComponent<CubeScript>();
+				if (cube != null)
 				{
-					component.DeleteInstant();
+					cube.DeleteInstant();
 				}
 			}
 		}
@@ -184,7 +183,7 @@ public class Bomb : MonoBehaviour, IFastPoolItem
 		Model.SetActive(false);
 		// StartCoroutine needs an active object, and FastDestroy above may already have
 		// deactivated it.
-		if (base.gameObject.activeInHierarchy)
+		if (gameObject.activeInHierarchy)
 		{
 			StartCoroutine(reset());
 		}

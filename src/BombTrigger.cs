@@ -23,7 +23,7 @@ public class BombTrigger : MonoBehaviour
 				BombScript.Zerberst();
 			}
 			// Disables the trigger so later contacts during knockback or explosion are ignored.
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 	private float standardY = 0.784f;
 	private float standardY2 = 2.3f;
 	private float standardYover3 = 3.8f;
-	private float lenght = 0.5f;
+	private float tweenLength = 0.5f;
 	public Transform HitMobSpawnPos;
 	public GameObject HitMob;
 	public GameObject HideTrigger;
@@ -306,7 +306,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 
 
 
-	IEnumerator WaitFOrSwitch(){
+	IEnumerator WaitForSwitch(){
 		yield return new WaitForSeconds (1);
 		CanSwitch = true;
 	}
@@ -314,7 +314,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 
 	IEnumerator TweenReset(bool skipWait = false, bool over3y = false){
 		if(skipWait == false){
-			yield return new WaitForSeconds(lenght);
+			yield return new WaitForSeconds(tweenLength);
 		}
 		float start = 0;
 		float end = 0;
@@ -379,7 +379,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 		tweening = true;
 		yield return new WaitForSeconds(delay);
 		float start = EbugModel.localEulerAngles.x;
-		for (float i = 0; i <= 1; i += Time.deltaTime * ((1 / lenght))) {
+		for (float i = 0; i <= 1; i += Time.deltaTime * ((1 / tweenLength))) {
 			EbugModel.localEulerAngles = new Vector3 (Mathf.LerpAngle (start, end, i), 0, 0);
 			yield return new WaitForEndOfFrame ();
 		}
@@ -389,9 +389,9 @@ public class BugE : MonoBehaviour, IFastPoolItem
 
 	IEnumerator TweenDirection(Vector3 toDirection, float delay = 0){
 		yield return new WaitForSeconds(delay);
-		yield return new WaitForSeconds (lenght * 0.3f);
+		yield return new WaitForSeconds (tweenLength * 0.3f);
 		Vector3 start = Dir;
-		for (float i = 0; i <= 1; i += Time.deltaTime * ((1 / lenght))) {
+		for (float i = 0; i <= 1; i += Time.deltaTime * ((1 / tweenLength))) {
 			Dir = Vector3.Lerp (start, toDirection, i);
 			yield return new WaitForEndOfFrame ();
 		}
@@ -400,7 +400,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 
 	/// <summary>
 	/// The switch is guarded by CanSwitch and cleared at once, so repeated calls cannot overlap.
-	/// WaitFOrSwitch re-arms it one second after Reset. The clip chosen depends on HasTop and
+	/// WaitForSwitch re-arms it one second after Reset. The clip chosen depends on HasTop and
 	/// IsOben, and every path clears HasTop.
 	/// </summary>
 	public IEnumerator Switch() {
@@ -416,7 +416,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 					HasTop = false;
 					Started = true;
 					Reset ();
-					StartCoroutine (WaitFOrSwitch ());
+					StartCoroutine (WaitForSwitch ());
 				} else {
 					MyAnimation ["HalfDown"].layer = 2;
 					MyAnimation.CrossFade ("HalfDown");
@@ -425,7 +425,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 					Started = true;
 					IsOben = false;
 					Reset ();
-					StartCoroutine (WaitFOrSwitch ());
+					StartCoroutine (WaitForSwitch ());
 				}
 			} else {
 				if (IsOben == false) {
@@ -435,7 +435,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 					HasTop = false;
 					Started = true;
 					Reset ();
-					StartCoroutine (WaitFOrSwitch ());
+					StartCoroutine (WaitForSwitch ());
 				} else {
 					MyAnimation ["HalfDown2"].layer = 2;
 					MyAnimation.CrossFade ("HalfDown2");
@@ -444,7 +444,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 					Started = true;
 					IsOben = false;
 					Reset ();
-					StartCoroutine (WaitFOrSwitch ());
+					StartCoroutine (WaitForSwitch ());
 				}
 			}
 			StopCoroutine ("Switch");
@@ -494,8 +494,7 @@ public class BugE : MonoBehaviour, IFastPoolItem
 			RotateOverTime = true;
 			// A random sign picks the tumble side. The yaw of 45 and the sideways push of
 			// sideforce (255) always point in opposite directions.
-			float f = Random.Range(-1f,1);
-			if(f<0){
+			if(Random.Range(-1f,1)<0){
 				transform.Rotate(Vector3.up * 45);
 				MyRig.AddForce (Vector3.right * sideforce, ForceMode.Force);
 

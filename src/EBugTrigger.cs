@@ -16,7 +16,7 @@ public class EBugTrigger : MonoBehaviour
     public BugE BugScript;
     public bool CanInteract;
     public GameObject BrokenCube;
-    public EBugTrigger.EbugTriggerTypes EbugTriggerType = EBugTrigger.EbugTriggerTypes.Land;
+    public EbugTriggerTypes EbugTriggerType = EbugTriggerTypes.Land;
 
     /// <summary>
     /// Runs every physics step while overlapping. Branches that do not deactivate this object can
@@ -25,21 +25,21 @@ public class EBugTrigger : MonoBehaviour
     private void OnTriggerStay(Collider other)
     {
         // Copter contact shatters the bug with no hit effect and clears HitedByPlayer.
-        if (this.EbugTriggerType == EBugTrigger.EbugTriggerTypes.Land && other.CompareTag("Copter"))
+        if (this.EbugTriggerType == EbugTriggerTypes.Land && other.CompareTag("Copter"))
         {
             this.BugScript.PlayHitEffect = false;
             this.BugScript.HitedByPlayer = false;
             
             this.BugScript.BugeZerberst();
         }
-        if (this.EbugTriggerType == EBugTrigger.EbugTriggerTypes.Zerberster)
+        if (this.EbugTriggerType == EbugTriggerTypes.Zerberster)
         {
             if (other.CompareTag("Kugel"))
             {
                 this.BugScript.HitedByPlayer = false;
               
                 this.BugScript.BugeZerberst();
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
             if (other.CompareTag("EbugAbschüttelNicht"))
             {
@@ -48,25 +48,25 @@ public class EBugTrigger : MonoBehaviour
             // are skipped.
             if (other.CompareTag("Boden") && !other.name.Contains("PressCube") && other.gameObject.layer == 8)
             {
-                CubeScript component = other.GetComponent<CubeScript>();
-                if (component == null || component.isStaticCube || !component.isVisible || !other.gameObject.activeInHierarchy)
+                CubeScript cube = other.GetComponent<CubeScript>();
+                if (cube == null || cube.isStaticCube || !cube.isVisible || !other.gameObject.activeInHierarchy)
                 {
                     return;
                 }
                 // The block above is released before this one is replaced by a broken-cube effect
                 // at the same pose.
-                component.CheckForGravity();
-                GameObject myGo = StaticManager.brokenCubePool.FastInstantiate(other.transform.position, other.transform.rotation, null);
+                cube.CheckForGravity();
+                StaticManager.brokenCubePool.FastInstantiate(other.transform.position, other.transform.rotation, null);
 
-                component.DeleteInstant();
+                cube.DeleteInstant();
             }
         }
-        if (this.EbugTriggerType == EBugTrigger.EbugTriggerTypes.Hide)
+        if (this.EbugTriggerType == EbugTriggerTypes.Hide)
         {
             if (other.CompareTag("HideTrigger"))
             {
                 this.BugScript.Hide();
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
             else if (other.CompareTag("Worker") || other.CompareTag("Player"))
             {
@@ -74,11 +74,11 @@ public class EBugTrigger : MonoBehaviour
                 if (StaticManager.globalPlayerScript.isBig)
                 {
                     this.BugScript.BugeZerberst();
-                    base.gameObject.SetActive(false);
+                    gameObject.SetActive(false);
                 }
             }
         }
-        if (this.EbugTriggerType == EBugTrigger.EbugTriggerTypes.HelpTrigger)
+        if (this.EbugTriggerType == EbugTriggerTypes.HelpTrigger)
         {
             if (other.CompareTag("EbugKaputt"))
             {
@@ -89,10 +89,10 @@ public class EBugTrigger : MonoBehaviour
             if (other.CompareTag("EbugGap"))
             {
                 this.BugScript.StartCoroutine("Plums");
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
         }
-        if (this.EbugTriggerType == EBugTrigger.EbugTriggerTypes.HelpTrigger)
+        if (this.EbugTriggerType == EbugTriggerTypes.HelpTrigger)
         {
             if (other.CompareTag("EbugAbschüttel"))
             {
@@ -121,7 +121,7 @@ public class EBugTrigger : MonoBehaviour
                 {
                     other.GetComponent<ZerberstLaser>().SubmitVerreckt();
                 }
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
             // CanInteract gates turning through Switch. A layer-8 "Boden" collider must carry a
             // CubeScript.

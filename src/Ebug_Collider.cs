@@ -15,7 +15,7 @@ public class Ebug_Collider : MonoBehaviour
         {
             this.BugScript.HitedByPlayer = false;
             this.BugScript.BugeZerberst();
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }
