@@ -5,7 +5,7 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
 {
     public PoolDing poolItem;	
 
-    public BulletScript.bulletType type;
+    public bulletType type;
 	public GameObject BrokenCube;
 	public Transform Parent;	
 	public PlayerRun PlayerScript;	
@@ -92,9 +92,9 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
 
         switch (type)
         {
-            case BulletScript.bulletType.None:                
+            case bulletType.None:                
                 break;
-            case BulletScript.bulletType.FireBullet:
+            case bulletType.FireBullet:
                 StaticManager.workerFireHit.FastInstantiate(this.transform.position, Quaternion.identity, null);
                 break;
         }
@@ -221,10 +221,10 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
 
             if (BlockScript != null && GivePoints && BlockScript.isSpikeBox)
             {
-                PlayerRun t = StaticManager.globalPlayerScript;                
+                PlayerRun player = StaticManager.globalPlayerScript;                
 
-                t.AddPlus25();
-                t.AufFlashen();
+                player.AddPlus25();
+                player.AufFlashen();
                 BlockScript.Zerberst();
             }
 
@@ -245,7 +245,7 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
 
                 b.transform.position = other.transform.position;
 
-				GameObject g = StaticManager.gapTriggerPool.FastInstantiate(other.transform.position, Quaternion.identity, null);
+				StaticManager.gapTriggerPool.FastInstantiate(other.transform.position, Quaternion.identity, null);
 				
                 BlockScript.zerbersted = true;
                 BlockScript.DestroyMe();
@@ -268,18 +268,18 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
                 BlockScript.CheckForGravity();                
                 
                 GameObject b = StaticManager.brokenCubePool.FastInstantiate(other.transform.position, other.transform.rotation, null);
-                BrokenCube randomDestruct = b.GetComponent<BrokenCube>();
+                BrokenCube brokenCube = b.GetComponent<BrokenCube>();
                     
                 
                 if (LetItemInBrokenCube)
                 {
-                    randomDestruct.HideItemDestroy();
+                    brokenCube.HideItemDestroy();
                 }				                
                 
                 
                 if (BlockScript != null && BlockScript.isTopCube)
                 {
-                    randomDestruct.HideItemPopUp();
+                    brokenCube.HideItemPopUp();
                 }
                 
                 if (isRocket)
@@ -315,9 +315,9 @@ public class BulletScript : MonoBehaviour, IFastPoolItem
 
                 switch (type)
                 {
-                    case BulletScript.bulletType.None:                        
+                    case bulletType.None:                        
                         break;
-                    case BulletScript.bulletType.FireBullet:
+                    case bulletType.FireBullet:
                         StaticManager.workerFireHit.FastInstantiate(this.transform.position, Quaternion.identity, null);
                         break;
                 }

@@ -5,8 +5,8 @@ public class FlashPlayerZerberst : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other) {
 		if (other.CompareTag ("PlayerZerberst")) {
-			ZerberstLaser tempScript=other.GetComponent<ZerberstLaser>();
-            if (tempScript.GivePoints)
+			ZerberstLaser zerberstLaser=other.GetComponent<ZerberstLaser>();
+            if (zerberstLaser.GivePoints)
             {
                 StaticManager.globalPlayerScript.AddPlus50();
                
@@ -16,7 +16,7 @@ public class FlashPlayerZerberst : MonoBehaviour {
                 // Must be set before FlashScript.Zerberst so rocket hits skip the particle effect;
                 // only rocket-named colliders are consumed here.
                 FlashScript.PlayParticleEffect = false;
-                tempScript.SelfDestruct();
+                zerberstLaser.SelfDestruct();
             }
             FlashScript.Zerberst();
 		}

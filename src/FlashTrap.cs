@@ -223,8 +223,7 @@ public class FlashTrap : MonoBehaviour , IFastPoolItem {
             MyRig.mass = 2;
 
             // The trap is knocked to one side or the other at random, about half the time each.
-            float Nr = Random.Range(-1f, 1f);
-            if (Nr < 0)
+            if (Random.Range(-1f, 1f) < 0)
             {
                 transform.Rotate(Vector3.up * 80);
                 MyRig.AddForce(Vector3.right * sideforce);

@@ -129,17 +129,15 @@ public class IndianaJonesKugelScript : MonoBehaviour, IFastPoolItem {
 		if (Zerberst && !hitedworker) {
 			Shadow.SetActive (false);
 			if (PlayHitEffect) {
-				GameObject boom2 = (GameObject) StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
-				boom2.transform.parent = this.transform;
+				GameObject hitEffect = StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
+				hitEffect.transform.parent = this.transform;
 			}
 
 			MyRig.mass = 1.5f;
 
-			float randomNumber = Random.Range (-1f, 1f);
-
 			// The random sign picks the side: negative turns +45° and pushes right, otherwise it
 			// turns −45° and pushes left.
-			if (randomNumber < 0) {
+			if (Random.Range (-1f, 1f) < 0) {
 				transform.Rotate (Vector3.up * 45);
 				MyRig.AddForce (Vector3.right * sideforce, ForceMode.Force);
 			} else {
@@ -182,13 +180,12 @@ public class IndianaJonesKugelScript : MonoBehaviour, IFastPoolItem {
 
         if (collision.transform.CompareTag("Player")) {
 			
-			// This local hides the PlayerScript field.
-			PlayerRun PlayerScript = StaticManager.globalPlayerScript;
-			PlayerScript.KickBack = true;
+			PlayerRun player = StaticManager.globalPlayerScript;
+			player.KickBack = true;
 			
 			// KickBack is set even for a tank, but only a non-tank player dies.
-			if (!PlayerScript.isTank) {
-				PlayerScript.Verreckt();
+			if (!player.isTank) {
+				player.Verreckt();
 			}
 		}
 	}

@@ -26,7 +26,7 @@ public class ItemGravityZerberst : MonoBehaviour {
 	public void DieNow() {
 		if( PlayParticleEffect )
         {
-			GameObject boom2 = ( GameObject ) StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
+			StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
 		}
 
         MyAudioSource.mute = true;
@@ -46,8 +46,7 @@ public class ItemGravityZerberst : MonoBehaviour {
         // LaserScript must be assigned whenever DieNow runs.
         LaserScript.StopLaser();
 
-        PlayerRun PlayerScript = StaticManager.globalPlayerScript;
-        PlayerScript.AufFlashen();
+        StaticManager.globalPlayerScript.AufFlashen();
 
         MainObj.transform.parent = null;
 
@@ -67,7 +66,7 @@ public class ItemGravityZerberst : MonoBehaviour {
 			}
 			if( PlayParticleEffect )
 			{
-				GameObject boom = ( GameObject ) StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
+				StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
 			}
 			DieNow ();
 			if(other.CompareTag("Fire"))
@@ -101,7 +100,7 @@ public class ItemGravityZerberst : MonoBehaviour {
             }
 			if( PlayParticleEffect )
 			{
-				GameObject boom2 = ( GameObject ) StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
+				StaticManager.mobHitEffectPool.FastInstantiate (HitMobSpawnPos.position, Quaternion.identity, null);
 			}
 
             MainObj.transform.parent = null;
@@ -120,14 +119,14 @@ public class ItemGravityZerberst : MonoBehaviour {
                 MyAnis[DieAni].speed = 3;
                 MyAnis.Play(DieAni);
             }
-			PlayerRun PlayerScript = StaticManager.globalPlayerScript;
-            PlayerScript.AufFlashen();
+			PlayerRun player = StaticManager.globalPlayerScript;
+            player.AufFlashen();
             if (other.CompareTag ("Fire")) {
                 other.GetComponent<BulletScript> ().SelfDestruct ();
             }
             if (other.GetComponent<ZerberstLaser> () != null) {
                 if (other.GetComponent<ZerberstLaser>().GivePoints)
-                    PlayerScript.AddPlus25();
+                    player.AddPlus25();
                 other.GetComponent<ZerberstLaser>().SubmitVerreckt();
             }
             BulletScript bullScript = other.GetComponent<BulletScript>();
@@ -135,7 +134,7 @@ public class ItemGravityZerberst : MonoBehaviour {
             {
                 if (bullScript.GivePoints)
                 {
-                    PlayerScript.AddPlus50();
+                    player.AddPlus50();
                 }
             }
             // Removes only this component, so MainObj stays. Only this branch stops further

@@ -55,10 +55,10 @@ public class ZerberstLaser : MonoBehaviour
         // and the object stays.
         if (MainObject != null)
         {
-            PoolObj ob = MainObject.GetComponent<PoolObj>();
-            if (ob != null)
+            PoolObj pool = MainObject.GetComponent<PoolObj>();
+            if (pool != null)
             {
-                ob.FastDistroy();
+                pool.FastDistroy();
             }
         }
     }
@@ -81,10 +81,10 @@ public class ZerberstLaser : MonoBehaviour
 		{
 			if (collision.gameObject.CompareTag ("Boden") && collision.gameObject.layer==8)
 			{
-				CubeScript tmp = collision.gameObject.GetComponent<CubeScript> ();
+				CubeScript cube = collision.gameObject.GetComponent<CubeScript> ();
 				// Invisible cubes are ignored, and this return also skips the rocket self-destruct
 				// below.
-				if (tmp.isVisible == false)
+				if (cube.isVisible == false)
 				{
 					return;
 				}
@@ -103,8 +103,8 @@ public class ZerberstLaser : MonoBehaviour
 				// here.
 				go.transform.position = collision.transform.position;
 				// Gravity is checked before the cube is destroyed, while it still exists.
-				tmp.CheckForGravity ();
-				tmp.DestroyMe ();
+				cube.CheckForGravity ();
+				cube.DestroyMe ();
 
 				// A rocket ends on the first floor cube it breaks.
 				if (isRocket)
@@ -112,10 +112,10 @@ public class ZerberstLaser : MonoBehaviour
 					SelfDestruct ();
 				}
 
-				PoolObj pooob = collision.gameObject.GetComponent<PoolObj> ();
-				if (pooob != null)
+				PoolObj pool = collision.gameObject.GetComponent<PoolObj> ();
+				if (pool != null)
 				{
-					pooob.FastDistroy ();
+					pool.FastDistroy ();
 				}
 			}		
 		}
@@ -123,8 +123,8 @@ public class ZerberstLaser : MonoBehaviour
 		{
 			if (collision.gameObject.CompareTag ("Boden") && !collision.transform.name.Contains("MissingCube")  && collision.gameObject.layer==8) 
 			{
-				CubeScript tmp = collision.gameObject.GetComponent<CubeScript> ();
-				if (tmp.isVisible == false)
+				CubeScript cube = collision.gameObject.GetComponent<CubeScript> ();
+				if (cube.isVisible == false)
 				{
 					return;
 				}
@@ -137,17 +137,17 @@ public class ZerberstLaser : MonoBehaviour
 				}
 
 				go.transform.position = collision.transform.position;
-				tmp.CheckForGravity ();
-				tmp.DestroyMe ();
+				cube.CheckForGravity ();
+				cube.DestroyMe ();
 				if (isRocket)
 				{
 					SelfDestruct ();
 				}
 
-				PoolObj pooob = collision.gameObject.GetComponent<PoolObj> ();
-				if (pooob != null)
+				PoolObj pool = collision.gameObject.GetComponent<PoolObj> ();
+				if (pool != null)
 				{
-					pooob.FastDistroy ();
+					pool.FastDistroy ();
 				}
 			}
 		}
@@ -169,12 +169,12 @@ public class ZerberstLaser : MonoBehaviour
         // gates.
         if (other.CompareTag("DestroyHelper") && isZerberster)
         {
-            DestroyHelper ob = other.GetComponent<DestroyHelper>();
-            if (ob != null)
+            DestroyHelper helper = other.GetComponent<DestroyHelper>();
+            if (helper != null)
             {
                 if (dieItem)
                 {
-                    if (!ob.DieItem())
+                    if (!helper.DieItem())
                     {
                         return;
                     }
@@ -182,7 +182,7 @@ public class ZerberstLaser : MonoBehaviour
 
                 if (dieElse)
                 {
-                    if (!ob.DieElse())
+                    if (!helper.DieElse())
                     {
                         return;
                     }
@@ -204,14 +204,14 @@ public class ZerberstLaser : MonoBehaviour
             {
                 StaticManager.globalPlayerScript.AufFlashen();
             }
-            IndianaJonesKugelScript tmp = other.GetComponent<IndianaJonesKugelScript>();
+            IndianaJonesKugelScript kugel = other.GetComponent<IndianaJonesKugelScript>();
             // A rocket suppresses the ball's own hit effect.
             if (isRocket)
             {
-                tmp.PlayHitEffect = false;
+                kugel.PlayHitEffect = false;
             }
-            tmp.Zerberst = true;
-            tmp.Hide();
+            kugel.Zerberst = true;
+            kugel.Hide();
             // Only a plain (non-flash, non-rocket) hit on the ball can kill the player, and only
             // if VerrecktPlayer is set.
             if (!isFlash)
@@ -293,10 +293,10 @@ public class ZerberstLaser : MonoBehaviour
                     StaticManager.globalPlayerScript.AddPlus25();
                 }
 
-                BugE ob = other.GetComponent<BugE>();
-                if (ob != null)
+                BugE bug = other.GetComponent<BugE>();
+                if (bug != null)
                 {
-                    ob.BugeZerberst();
+                    bug.BugeZerberst();
                 }
                 // The 0.05 s delay lets the rest of this method run and keeps the rocket active
                 // briefly before it explodes.
@@ -347,8 +347,7 @@ public class ZerberstLaser : MonoBehaviour
                     }
                     // Rocket debris has its mob_hit child turned off, so the debris cannot
                     // register a mob hit.
-                    GameObject rocketHitcheck = go.transform.FindChild("mob_hit").gameObject;
-                    rocketHitcheck.SetActive(false);
+                    go.transform.FindChild("mob_hit").gameObject.SetActive(false);
                 }
 
                 go.transform.position = other.transform.position;
@@ -381,10 +380,10 @@ public class ZerberstLaser : MonoBehaviour
                 {
                     SelfDestruct();
                 }
-                PoolObj pooob = other.GetComponent<PoolObj>();
-                if (pooob != null)
+                PoolObj pool = other.GetComponent<PoolObj>();
+                if (pool != null)
                 {
-                    pooob.FastDistroy();
+                    pool.FastDistroy();
                 }
             }
             else
@@ -412,8 +411,7 @@ public class ZerberstLaser : MonoBehaviour
                     }
                     if (isRocket)
                     {
-                        GameObject rocketHitcheck = go.transform.FindChild("mob_hit").gameObject;
-                        rocketHitcheck.SetActive(false);
+                        go.transform.FindChild("mob_hit").gameObject.SetActive(false);
                     }
                     go.transform.position = other.transform.position;
                     go.transform.rotation = other.transform.rotation;
@@ -444,10 +442,10 @@ public class ZerberstLaser : MonoBehaviour
                     {
                         SelfDestruct();
                     }
-                    PoolObj pooob = other.GetComponent<PoolObj>();
-                    if (pooob != null)
+                    PoolObj pool = other.GetComponent<PoolObj>();
+                    if (pool != null)
                     {
-                        pooob.FastDistroy();
+                        pool.FastDistroy();
                     }
                 }
             }

@@ -12,8 +12,8 @@ public class worker : MonoBehaviour
     /// </summary>
     public void PlayParticle()
     {
-        Transform mycameratmp = Instantiate(HitEffect, HitEffectParent.position, Quaternion.identity) as Transform;
-        mycameratmp.parent = HitEffectParent;
+        Transform hitEffect = Instantiate(HitEffect, HitEffectParent.position, Quaternion.identity);
+        hitEffect.parent = HitEffectParent;
 
         CamSource.PlayOneShot(MobHit);
         // Removes only this component, so the hit plays once per worker; the GameObject stays.
