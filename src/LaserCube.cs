@@ -211,14 +211,13 @@ public class LaserCube : MonoBehaviour
 		MyCubeScript.ReplaceWithTileCube ();
 	}
 
-	public void NormalOver(bool doNotReplace)
+	public void NormalOver(bool replace)
 	{
         if (isDead)
             return;
-        // The parameter name reads the wrong way round: true means the cube is replaced by a tile
-        // cube and then deleted. The pool reset passes false, which only restores the floor tag
-        // and layer.
-        if (doNotReplace)
+        // True means the cube is replaced by a tile cube and then deleted. The pool reset passes
+        // false, which only restores the floor tag and layer.
+        if (replace)
         {
             MyCubeScript.ReplaceWithTileCube();
         }
@@ -230,7 +229,7 @@ public class LaserCube : MonoBehaviour
         isDead = true;
 
         gameObject.SetActive(false);
-        if(doNotReplace)
+        if(replace)
             MyCubeScript.DeleteInstant();
     }
 

@@ -62,33 +62,31 @@ public class LaserRotator : MonoBehaviour {
     IEnumerator FadeRotation(float start, float end, float length = 1, bool reset = false)
     {
 
-		float rotateLenght = length;
-
 		// A length of exactly 1 stands for the default, so swipes use lenghtRotation (0.5 s) while
 		// Reset passes its own 0.1 s.
-		if(rotateLenght == 1)
-			rotateLenght = lenghtRotation;
+		if(length == 1)
+			length = lenghtRotation;
 
 
 		ready = false;
 
 
-		Vector3 tempVector =mTransform.localEulerAngles;
+		Vector3 euler =mTransform.localEulerAngles;
         float i = 0.0f;
 
         while (i <= 1.0f)
         {
 
-            tempVector.z = Mathf.Lerp(start, end, i);
-            mTransform.localEulerAngles = tempVector;
+            euler.z = Mathf.Lerp(start, end, i);
+            mTransform.localEulerAngles = euler;
             yield return null;
-            i += Time.deltaTime * (1.0f / rotateLenght);
+            i += Time.deltaTime * (1.0f / length);
         }
         
-        tempVector.z = end;
+        euler.z = end;
 		// A reset always ends on the stored neutral rotation, whatever the starting angle was.
 		if (!reset) {
-			mTransform.localEulerAngles = tempVector;
+			mTransform.localEulerAngles = euler;
 		} else {
 			mTransform.localEulerAngles = normalCubeRotation;
 		}

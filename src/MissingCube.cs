@@ -33,8 +33,8 @@ public class MissingCube : MonoBehaviour, IFastPoolItem {
 		missingCube.gameObject.SetActive(false);
 		// Drops any Rigidbody added during the last use so the reused cube starts static.
 		Destroy(missingCube.GetComponent<Rigidbody>());
-		missingCube.transform.localPosition = Vector3.zero;
-		missingCube.transform.localEulerAngles = Vector3.zero;
+		missingCube.localPosition = Vector3.zero;
+		missingCube.localEulerAngles = Vector3.zero;
 		transform.localEulerAngles = standardRotation;
 		mCollider.enabled = true;
     }

@@ -29,9 +29,9 @@ public class StachelEinklapp : MonoBehaviour
                         return;
                     Ani.Play (AniName2);
 					played = true;
-					PoolObj HA = base.gameObject.GetComponent<PoolObj> ();
-					if (HA != null)
-						HA.FastDistroy ();
+					PoolObj pool = GetComponent<PoolObj> ();
+					if (pool != null)
+						pool.FastDistroy ();
 				} else {
 					EventScript.AbbauFertig ();
 				}

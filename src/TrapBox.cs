@@ -24,11 +24,11 @@ public class TrapBox : MonoBehaviour , IFastPoolItem {
 
 	public void Shoot(){
 
-		GameObject newBullemt =	StaticManager.bulletLaserPool.FastInstantiate(SpawnPoint.position , SpawnPoint.rotation , null);
+		GameObject bullet = StaticManager.bulletLaserPool.FastInstantiate(SpawnPoint.position , SpawnPoint.rotation , null);
 
-		newBullemt.GetComponent<BulletScript>().Parent = MyCubeScript.MainObject;
+		bullet.GetComponent<BulletScript>().Parent = MyCubeScript.MainObject;
 		// Bullet speed is 5 units per second along SpawnPoint forward.
-		newBullemt.GetComponent<Rigidbody>().velocity = SpawnPoint.forward * 5;
+		bullet.GetComponent<Rigidbody>().velocity = SpawnPoint.forward * 5;
 		MySource.PlayOneShot(ShootSound);
 
 	}
