@@ -42,7 +42,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     public GameObject HelpBox2;
     public bool isSpikeBox;
     public bool HasTop;
-    public CubeScript.BlockTypes BlockType;
+    public BlockTypes BlockType;
     public GameObject TopCube;
     public RocketCube RocketScript;
     public bool isSpawnCube;
@@ -111,7 +111,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     {
         // Stops any fade, top-cube poll or delayed delete left from the previous use, so it cannot
         // move or remove the reused block.
-        base.StopAllCoroutines();
+        StopAllCoroutines();
         if (this.MyCollider != null)
         {
             this.MyCollider.size = this.standardBoxColliderSize;
@@ -163,8 +163,8 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             this.MyCollider.enabled = true;
             this.MyCollider.isTrigger = true;
         }
-        base.transform.localScale = StaticManager.defaultSize;
-        base.transform.localEulerAngles = this.localRotation;
+        transform.localScale = StaticManager.defaultSize;
+        transform.localEulerAngles = this.localRotation;
         // Starts the per-frame TopCubeTest only if isTopCube is already set at reuse.
         this.CheckTopCube();
     }
@@ -179,11 +179,11 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         this.isShowed = true;
         this.MyCollider.isTrigger = false;
         this.MyMesh.SetActive(true);
-        base.transform.localScale = StaticManager.defaultSize;
+        transform.localScale = StaticManager.defaultSize;
         this.MyAnimationModel["Spawn"].time = 0.9f;
         this.MyAnimationModel["Spawn"].speed = 0f;
         this.MyAnimationModel.Play("Spawn");
-        base.transform.rotation = StaticManager.globalTestCube.rotation;
+        transform.rotation = StaticManager.globalTestCube.rotation;
     }
 
     public void ReplaceWithTileCube()
@@ -202,10 +202,10 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     {
         if (this.deleteRigidbody)
         {
-            Rigidbody component = base.GetComponent<Rigidbody>();
-            if (component != null)
+            Rigidbody body = GetComponent<Rigidbody>();
+            if (body != null)
             {
-                UnityEngine.Object.Destroy(component);
+                Destroy(body);
             }
         }
     }
@@ -218,9 +218,9 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     {
         if (!this.isStaticCube && this.showedOnce)
         {
-            base.transform.parent = StaticManager.globalPoolParent;
-            base.transform.position = Vector3.zero;
-            base.transform.localPosition = Vector3.zero;
+            transform.parent = StaticManager.globalPoolParent;
+            transform.position = Vector3.zero;
+            transform.localPosition = Vector3.zero;
         }
     }
 
@@ -231,7 +231,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         {
             this.mTileScript.FixNullCubes();
         }
-        base.StopAllCoroutines();
+        StopAllCoroutines();
         this.HasTop = false;
         this.TopCube = null;
         this.BottomCube = null;
@@ -254,13 +254,13 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         {
             this.MyMesh.SetActive(false);
         }
-        base.transform.localScale = StaticManager.defaultSize;
+        transform.localScale = StaticManager.defaultSize;
         this.FieldAlreadyActive = false;
         // Removes the Zerberst rigidbody so a reused block does not fall. Unity's null check
         // treats the destroyed component as null, so the next Zerberst adds a fresh one.
         if (this.rig != null)
         {
-            UnityEngine.Object.Destroy(this.rig);
+            Destroy(this.rig);
         }
         this.Visible(false);
         this.ResetPos();
@@ -301,14 +301,14 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             }
             // Unparented so the physics flight happens in world space and does not move with the
             // tile.
-            base.transform.parent = null;
+            transform.parent = null;
             if (this.rig == null)
             {
-                this.rig = base.gameObject.AddComponent<Rigidbody>();
+                this.rig = gameObject.AddComponent<Rigidbody>();
             }
             else
             {
-                this.rig = base.GetComponent<Rigidbody>();
+                this.rig = GetComponent<Rigidbody>();
             }
             this.rig.interpolation = RigidbodyInterpolation.Extrapolate;
             this.rig.drag = 1f;
@@ -317,16 +317,15 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             // A negative roll turns the block +45° and pushes it toward +x with a force of 355.
             // Otherwise it turns -45° and is pushed toward -x. Both cases then get 25-unit
             // impulses up and forward.
-            float value = UnityEngine.Random.Range(-1f, 1f);
-            if (value < 0f)
+            if (Random.Range(-1f, 1f) < 0f)
             {
-                base.transform.Rotate(Vector3.up * 45f);
-                this.rig.AddForce(Vector3.right * (float)this.sideforce);
+                transform.Rotate(Vector3.up * 45f);
+                this.rig.AddForce(Vector3.right * this.sideforce);
             }
             else
             {
-                base.transform.Rotate(Vector3.up * -45f);
-                this.rig.AddForce(Vector3.right * (float)(-(float)this.sideforce));
+                transform.Rotate(Vector3.up * -45f);
+                this.rig.AddForce(Vector3.right * -this.sideforce);
             }
             this.rig.AddForce(Vector3.up * 25f, ForceMode.Impulse);
             this.rig.AddForce(Vector3.forward * 25f, ForceMode.Impulse);
@@ -342,7 +341,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     public void IsNotTopCubeAnymore()
     {
         this.BottomCube = null;
-        if (this.ShouldCheck(base.transform.localPosition))
+        if (this.ShouldCheck(transform.localPosition))
         {
             this.SetGravity();
         }
@@ -359,8 +358,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         }
         if (this.TopCube != null)
         {
-            CubeScript component = this.TopCube.GetComponent<CubeScript>();
-            component.IsNotTopCubeAnymore();
+            this.TopCube.GetComponent<CubeScript>().IsNotTopCubeAnymore();
         }
         // Static cubes are only deactivated. All others go back through the pool.
         if (!this.isStaticCube)
@@ -369,11 +367,11 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         }
         else if (this.isStaticCube)
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
         else
         {
-            StaticManager.TryToDestroy(base.gameObject, this.poolItem.myId);
+            StaticManager.TryToDestroy(gameObject, this.poolItem.myId);
         }
     }
 
@@ -386,7 +384,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
 
         if (this.mPoolObj == null)
         {
-            this.mPoolObj = base.GetComponent<PoolObj>();
+            this.mPoolObj = GetComponent<PoolObj>();
         }
 
         if (this.BallSpawn != null)
@@ -395,7 +393,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         }
 
         // Always overwrites any inspector value with the BoxCollider on this object.
-        this.MyCollider = base.GetComponent<BoxCollider>();
+        this.MyCollider = GetComponent<BoxCollider>();
     }
 
     private IEnumerator DelayVisible()
@@ -403,8 +401,6 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         // Visibility, and with it gravity checks and shattering, starts 0.3 s after Show.
         yield return new WaitForSeconds(0.3f);
         this.Visible(true);
-
-        yield break;
     }
 
     /// <summary>
@@ -417,7 +413,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             return;
         }
 
-        base.StartCoroutine("DelayVisible");
+        StartCoroutine("DelayVisible");
         if (this.playCaution && this.mTileScript != null)
         {
             this.mTileScript.PlayCautionLocal();
@@ -427,7 +423,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         {
             this.MyCollider.isTrigger = false;
         }
-        if (this.BlockType == CubeScript.BlockTypes.Normal)
+        if (this.BlockType == BlockTypes.Normal)
         {
             if (this.isSpawnCube)
             {
@@ -485,7 +481,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     public void CheckTopCube() {
         if (this.isTopCube) {
             this.CheckNullTopCube();
-            base.StartCoroutine(this.TopCubeTest());
+            StartCoroutine(this.TopCubeTest());
         }
     }
 
@@ -505,7 +501,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             }
 
             this.CheckNullTopCube();
-            if (this.ShouldCheck(base.transform.localPosition))
+            if (this.ShouldCheck(transform.localPosition))
             {
                 this.SetGravity();
             }
@@ -513,7 +509,6 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             this.countTest++;
             yield return null;
         }
-        yield break;
     }
 
     /// <summary>
@@ -529,7 +524,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         }
         else if (this.FlashField != null)
         {
-            this.FlashField.transform.parent = base.transform;
+            this.FlashField.transform.parent = transform;
             this.FlashField.transform.localPosition = Vector3.zero;
             this.FlashField.SetActive(false);
         }
@@ -542,9 +537,8 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     private IEnumerator DeleteAfterTime(int time)
     {
         this.Visible(false);
-        yield return new WaitForSeconds((float)time);
+        yield return new WaitForSeconds(time);
         this.DeleteInstant();
-        yield break;
     }
 
     public void SetNormal()
@@ -606,25 +600,24 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
         float i = 0f;
         while (i <= 1f)
         {
-            base.transform.localPosition = new Vector3(0f, Mathf.Lerp(start, end, i), base.transform.localPosition.z);
+            transform.localPosition = new Vector3(0f, Mathf.Lerp(start, end, i), transform.localPosition.z);
             yield return new WaitForEndOfFrame();
             // With length 0.5, i grows by about 2 × deltaTime per frame, so the move takes about
             // 0.5 s. The snap afterwards lands exactly on end.
             i += Time.deltaTime * (1f / length);
         }
 
-        base.transform.localPosition = new Vector3(0f, end, base.transform.localPosition.z);
+        transform.localPosition = new Vector3(0f, end, transform.localPosition.z);
         this.fading = false;
         // This SetGravity runs before faded is set, so the block can drop another step. Once faded
         // is true, SetGravity ignores the block until the next pool reuse.
-        if (this.ShouldCheck(base.transform.localPosition))
+        if (this.ShouldCheck(transform.localPosition))
         {
             this.SetGravity();
         }
         this.isTopCube = false;
         this.topCubeRoutine = false;
         this.faded = true;
-        yield break;
     }
 
     private IEnumerator FadeGravityx(float start, float end, float length)
@@ -638,26 +631,25 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
 
         while (i <= 1f)
         {
-            base.transform.localPosition = new Vector3(Mathf.Lerp(start, end, i), 0f, base.transform.localPosition.z);
+            transform.localPosition = new Vector3(Mathf.Lerp(start, end, i), 0f, transform.localPosition.z);
             yield return new WaitForEndOfFrame();
             i += Time.deltaTime * (1f / length);
         }
 
-        base.transform.localPosition = new Vector3(end, 0f, base.transform.localPosition.z);
+        transform.localPosition = new Vector3(end, 0f, transform.localPosition.z);
         this.fading = false;
-        if (this.ShouldCheck(base.transform.localPosition))
+        if (this.ShouldCheck(transform.localPosition))
         {
             this.SetGravity();
         }
         this.isTopCube = false;
         this.topCubeRoutine = false;
         this.faded = true;
-        yield break;
     }
 
     public void SetGravity()
     {
-        if (!base.gameObject.activeInHierarchy)
+        if (!gameObject.activeInHierarchy)
         {
             return;
         }
@@ -666,7 +658,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             return;
         }
         this.CheckNullTopCube();
-        base.StartCoroutine(this.SetGravityYield());
+        StartCoroutine(this.SetGravityYield());
     }
 
     /// <summary>
@@ -676,7 +668,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     private Vector3 getMiddle()
     {
         Vector3 result = Vector3.zero;
-        result.z = base.transform.position.z;
+        result.z = transform.position.z;
         return result;
     }
 
@@ -687,33 +679,33 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             return;
         }
 
-        GameObject[] array = GameObject.FindGameObjectsWithTag("Boden");
+        GameObject[] cubes = GameObject.FindGameObjectsWithTag("Boden");
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < cubes.Length; i++)
         {
-            if (!array[i].activeInHierarchy)
+            if (!cubes[i].activeInHierarchy)
             {
                 return;
             }
-            if (array[i] != base.gameObject && array[i].transform.position == base.transform.position && array[i].transform.parent == base.transform.parent && this.isVisible)
+            if (cubes[i] != gameObject && cubes[i].transform.position == transform.position && cubes[i].transform.parent == transform.parent && this.isVisible)
             {
                 Color color = Color.white;
                 color.a = 0.3f;
                 Gizmos.color = color;
-                Gizmos.DrawCube(base.transform.position, new Vector3(2f, 2f, 2f));
+                Gizmos.DrawCube(transform.position, new Vector3(2f, 2f, 2f));
                 if (this.paused)
                 {
                     return;
                 }
-                Debug.Log("Problemos hier", base.gameObject);
-                Debug.Log("Problemos hier mit ", array[i]);
+                Debug.Log("Problemos hier", gameObject);
+                Debug.Log("Problemos hier mit ", cubes[i]);
                 this.paused = true;
             }
         }
         if (this.isTopCube)
         {
             Gizmos.color = new Color(1f, 0f, 0f, 0.5f);
-            Gizmos.DrawCube(base.transform.position, new Vector3(2f, 2f, 2f));
+            Gizmos.DrawCube(transform.position, new Vector3(2f, 2f, 2f));
         }
     }
 
@@ -734,8 +726,8 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             return false;
         }
         RaycastHit raycastHit;
-        Vector3 vector = this.getMiddle() - base.transform.position;
-        Ray ray = new Ray(base.transform.position, vector);
+        Vector3 direction = this.getMiddle() - transform.position;
+        Ray ray = new Ray(transform.position, direction);
         if (Physics.Raycast(ray, out raycastHit))
         {
             if (StaticManager.printsEnabled)
@@ -755,32 +747,31 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
 
     private IEnumerator SetGravityYield()
     {
-        if (!this.ShouldCheck(base.transform.localPosition))
+        if (!this.ShouldCheck(transform.localPosition))
         {
             yield break;
         }
         this.waiting = false;
         // At y = ±2 the block steps one unit toward y = 0, for example 2 → 1. Otherwise x steps
         // toward 0, for example -3 → -2. x = 0 goes to 1.
-        if (base.transform.localPosition.y == 2f || base.transform.localPosition.y == -2f)
+        if (transform.localPosition.y == 2f || transform.localPosition.y == -2f)
         {
-            if (base.transform.localPosition.y > 0f)
+            if (transform.localPosition.y > 0f)
             {
-                base.StartCoroutine(this.FadeGravityy(base.transform.localPosition.y, base.transform.localPosition.y - 1f, 0.5f));
+                StartCoroutine(this.FadeGravityy(transform.localPosition.y, transform.localPosition.y - 1f, 0.5f));
             }
             else
             {
-                base.StartCoroutine(this.FadeGravityy(base.transform.localPosition.y, base.transform.localPosition.y + 1f, 0.5f));
+                StartCoroutine(this.FadeGravityy(transform.localPosition.y, transform.localPosition.y + 1f, 0.5f));
             }
             yield break;
         }
-        if (base.transform.localPosition.x > 0f)
+        if (transform.localPosition.x > 0f)
         {
-            base.StartCoroutine(this.FadeGravityx(base.transform.localPosition.x, base.transform.localPosition.x - 1f, 0.5f));
+            StartCoroutine(this.FadeGravityx(transform.localPosition.x, transform.localPosition.x - 1f, 0.5f));
             yield break;
         }
-        base.StartCoroutine(this.FadeGravityx(base.transform.localPosition.x, base.transform.localPosition.x + 1f, 0.5f));
-        yield break;
+        StartCoroutine(this.FadeGravityx(transform.localPosition.x, transform.localPosition.x + 1f, 0.5f));
     }
 
     /// <summary>
@@ -818,7 +809,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
     /// </summary>
     public void Hide()
     {
-        if (this.BlockType != CubeScript.BlockTypes.Normal)
+        if (this.BlockType != BlockTypes.Normal)
         {
 
         }
@@ -833,7 +824,7 @@ public class CubeScript : MonoBehaviour, IFastPoolItem
             {
                 this.MyCollider.enabled = false;
             }
-            base.StartCoroutine("DeleteAfterTime", 1);
+            StartCoroutine("DeleteAfterTime", 1);
             if (this.MyMesh != null)
             {
                 this.MyAnimationModel.Play("Die");

@@ -16,7 +16,7 @@ public class DestroyAfterTime : MonoBehaviour, IFastPoolItem
     }
     public void OnFastInstantiate()
     {
-        base.StopAllCoroutines();
+        StopAllCoroutines();
         StartCoroutine(Destroy());
     }
 
@@ -29,7 +29,7 @@ public class DestroyAfterTime : MonoBehaviour, IFastPoolItem
 
     public void OnFastDestroy()
     {
-        base.StopAllCoroutines();
+        StopAllCoroutines();
     }
 
     /// <summary>
@@ -47,17 +47,16 @@ public class DestroyAfterTime : MonoBehaviour, IFastPoolItem
 
     public IEnumerator Destroy()
     {
-        yield return new WaitForSeconds((float)this.Zeit);
+        yield return new WaitForSeconds(this.Zeit);
         // Pooled objects go back through TryToDestroy. With justDisable set, they are only
         // deactivated.
         if (!this.justDisable)
         {
-            StaticManager.TryToDestroy(base.gameObject, this.poolItem.myId);
+            StaticManager.TryToDestroy(gameObject, this.poolItem.myId);
         }
         else
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
-        yield break;
     }
 }

@@ -7,6 +7,6 @@ public class DestroyEvent : MonoBehaviour
     /// </summary>
     public void DestroyMe()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }
