@@ -33,7 +33,7 @@ public class AnimationTrigger : MonoBehaviour
             if (DeleteCollider)
             {
                 Collider1.enabled = false;
-                Anim.gameObject.transform.parent = null;
+                Anim.transform.parent = null;
 
                 if (MissingCube)
                 {

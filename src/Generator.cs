@@ -22,14 +22,14 @@ public class Generator : MonoBehaviour {
 	public GameObject Empty;
 	public PlayerRun PlayerScript;
 	public int Amount;
-	int everyseconds;
-	int everyfourth;
+	int amountTicks;
+	int rarityTicks;
     int turrethaufigkeit;
     int FillUpCount;
     int StachelHäufigkeitSync;
     int every5;
     int everysuit;
-    int sanwchichcount;
+    int sandwichCount;
     public bool Rain;
     public int GenerateEvents;
     bool FillUpSpawned;
@@ -46,19 +46,19 @@ public class Generator : MonoBehaviour {
     /// </summary>
     public void CountUp()
 	{
-		if (everyseconds == 20 && Amount <= 4) {
+		if (amountTicks == 20 && Amount <= 4) {
 			Amount++;
-			everyseconds = 0;
+			amountTicks = 0;
 		}
 			
-		if (everyfourth == 15 && TopRaraty >= 3) {
+		if (rarityTicks == 15 && TopRaraty >= 3) {
 			TopRaraty -= 5;
 			TopRaraty = Mathf.Clamp (TopRaraty, 3, 100);
-			everyfourth = 0;
+			rarityTicks = 0;
 		}
         SpawnedJet++;
-        everyseconds++;
-        everyfourth++;
+        amountTicks++;
+        rarityTicks++;
         every5++;
         Count++;
 	}
@@ -80,31 +80,30 @@ public class Generator : MonoBehaviour {
 		}
 
         FillUpSpawned = false;
-        GameObject Go = StaticManager.baseLinePool.FastInstantiate(LastPoint.position, LastPoint.rotation, MainTile);
-        Tile GoSc = Go.GetComponent<Tile>();
+        Tile tile = StaticManager.baseLinePool.FastInstantiate(LastPoint.position, LastPoint.rotation, MainTile).GetComponent<Tile>();
         // The next tile attaches at the end of this one.
-        LastPoint = GoSc.SpawnPoint;
+        LastPoint = tile.SpawnPoint;
 
         // Tile 0, the first one, gets no bonus items.
         if (SpawnedTiles > 0)
         {
-            sanwchichcount++;
+            sandwichCount++;
             // Every 30th tile may carry a sandwich, but only when the player is neither
             // transformed nor big; the counter resets either way.
-            if (sanwchichcount == 30)  
+            if (sandwichCount == 30)  
 			{      
                 if (!PlayerScript.isVerwandelt && !PlayerScript.isBig)
                 {
-                    GoSc.SpawnSandwhich = true;					
+                    tile.SpawnSandwhich = true;					
 				}
-                sanwchichcount = 0;
+                sandwichCount = 0;
 			}
 
             if (everysuit == 20)
             {
                 if (!PlayerScript.isBig)
                 {
-                    GoSc.GenSuit = true;
+                    tile.GenSuit = true;
                 }
                 everysuit = 0;
             }
@@ -116,12 +115,12 @@ public class Generator : MonoBehaviour {
                 if (FillUpCount == 4)
                 {
                     FillUpSpawned = true;
-                    GoSc.SpawnFillUp = true;
-					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.FireSuit) { GoSc.FillUpType = ItemPopUp.ItemTypes.FillUp_Red; }
-					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.AirSuit) { GoSc.FillUpType = ItemPopUp.ItemTypes.FillUp_Blue; }
-					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.BlackMesa) { GoSc.FillUpType = ItemPopUp.ItemTypes.FillUp_Yellow; }
-					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.Rocket) { GoSc.FillUpType = ItemPopUp.ItemTypes.FillUp_Gold; }
-					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.TimeSuit) { GoSc.FillUpType = ItemPopUp.ItemTypes.FillUp_Violett; }                    
+                    tile.SpawnFillUp = true;
+					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.FireSuit) { tile.FillUpType = ItemPopUp.ItemTypes.FillUp_Red; }
+					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.AirSuit) { tile.FillUpType = ItemPopUp.ItemTypes.FillUp_Blue; }
+					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.BlackMesa) { tile.FillUpType = ItemPopUp.ItemTypes.FillUp_Yellow; }
+					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.Rocket) { tile.FillUpType = ItemPopUp.ItemTypes.FillUp_Gold; }
+					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.TimeSuit) { tile.FillUpType = ItemPopUp.ItemTypes.FillUp_Violett; }                    
                     FillUpCount = 0;
                 }
                 FillUpCount++;
@@ -131,12 +130,12 @@ public class Generator : MonoBehaviour {
             // incremented, so it goes 1,2,3.
             if(GenerateEvents == 3)
             {
-                GoSc.GenerateEvents = true;              
+                tile.GenerateEvents = true;              
                 GenerateEvents = 0;
             }
             else
             {
-                GoSc.GenerateEvents = false;                 
+                tile.GenerateEvents = false;                 
             }            
             GenerateEvents++;
             everysuit++;
@@ -145,43 +144,40 @@ public class Generator : MonoBehaviour {
             // 2 chance of green, 1 in 4 of blue and 1 in 6 of red.
             if (!FillUpSpawned)
             {
-                int Green = Random.Range(0, 2);        
-                if (Green == 0)
+                if (Random.Range(0, 2) == 0)
                 {
-                    GoSc.SpawnGreenItem = true;
+                    tile.SpawnGreenItem = true;
                 }
 
-                int Blue = Random.Range(0, 4);        
-                if (Blue == 0)
+                if (Random.Range(0, 4) == 0)
                 {
-                    GoSc.SpawnBlueItem = true;
+                    tile.SpawnBlueItem = true;
                 }
 
-                int Red = Random.Range(0, 6);        
-                if (Red == 0)
+                if (Random.Range(0, 6) == 0)
                 {
-                    GoSc.SpawnRedItem = true;
+                    tile.SpawnRedItem = true;
                 }
             }
         }
 
-        GoSc.EventRaraty = EventRaraty;
-        GoSc.ItemsToSpawn = ItemAmount;
-		GoSc.Amount = Amount;
-        GoSc.Raraty = TopRaraty;
+        tile.EventRaraty = EventRaraty;
+        tile.ItemsToSpawn = ItemAmount;
+		tile.Amount = Amount;
+        tile.Raraty = TopRaraty;
 
         // While SpawnedTiles is 0 to spawnTrapsAt (5 tiles at the default of 4), only gems appear.
         if (SpawnedTiles <= spawnTrapsAt)
         {
-            GoSc.justGems = true;
+            tile.justGems = true;
         }
         else
         {
-            GoSc.justGems = false;
+            tile.justGems = false;
         }
 
         // Set every flag before InitTile so the tile reads them when it builds.
-        GoSc.InitTile();
+        tile.InitTile();
         SpawnedTiles++;		
 		activeTiles++;
 		

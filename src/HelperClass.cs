@@ -8,9 +8,9 @@ public class HelperClass {
     /// </summary>
     public static bool EulerInRange(float zAngle)
     {
-        int FloatValue = Mathf.RoundToInt(zAngle);
+        int rounded = Mathf.RoundToInt(zAngle);
 
-        if (FloatValue == 0|| FloatValue == 90 || FloatValue == -90 || FloatValue == -180 || FloatValue == 180 || FloatValue == 270 || FloatValue == -270)
+        if (rounded == 0|| rounded == 90 || rounded == -90 || rounded == -180 || rounded == 180 || rounded == 270 || rounded == -270)
         {
             return true;
         }

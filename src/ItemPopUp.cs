@@ -91,13 +91,12 @@ public class ItemPopUp : MonoBehaviour, IFastPoolItem
 
     private bool CheckTop(float radius)
     {
-        Collider[] colliders3 = Physics.OverlapSphere(transform.position, radius);
-        foreach (var hit2 in colliders3)
+        Collider[] colliders = Physics.OverlapSphere(transform.position, radius);
+        foreach (Collider hit in colliders)
         {
-            GameObject hitted = hit2.gameObject;
-            if (hitted.transform.CompareTag("Boden") && hitted.transform.gameObject.layer == 8)
+            if (hit.CompareTag("Boden") && hit.gameObject.layer == 8)
 
-                if (hitted.transform.position == transform.position)
+                if (hit.transform.position == transform.position)
                 {
 
                     SilentFail();
@@ -235,7 +234,7 @@ public class ItemPopUp : MonoBehaviour, IFastPoolItem
     {
         Vector3 dir = getMiddle() - transform.position;
         Ray middleRay = new Ray(transform.position, dir);
-        Ray middleRay2 = new Ray(transform.position, dir * -1);
+        Ray outwardRay = new Ray(transform.position, dir * -1);
 
         RaycastHit rayCastHit;
 
@@ -267,7 +266,7 @@ public class ItemPopUp : MonoBehaviour, IFastPoolItem
 
 
         // Floor on the outward side means the item is buried under geometry, so it is removed.
-        if (Physics.Raycast(middleRay2, out rayCastHit))
+        if (Physics.Raycast(outwardRay, out rayCastHit))
         {
             if (rayCastHit.transform.CompareTag("Boden"))
             {

@@ -41,9 +41,9 @@ public class ShowTrigger : MonoBehaviour
 			}
 			if (other.CompareTag ("Gap"))
 			{
-				PoolObj HA = other.GetComponent<PoolObj> ();
-				if (HA != null)
-					HA.FastDistroy ();
+				PoolObj pool = other.GetComponent<PoolObj> ();
+				if (pool != null)
+					pool.FastDistroy ();
 			}
 			if (other.CompareTag ("FlashTrap"))
 			{

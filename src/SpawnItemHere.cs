@@ -8,9 +8,7 @@ public class SpawnItemHere : MonoBehaviour, IFastPoolItem
         switch(type)
         {
             case spawnType.GreenGem:
-        GameObject spawn = StaticManager.greenItemPool.FastInstantiate (where.position, where.rotation, null);
-        ItemPopUp IPU = spawn.GetComponent<ItemPopUp> ();
-        IPU.ShowInstant ();
+                StaticManager.greenItemPool.FastInstantiate (where.position, where.rotation, null).GetComponent<ItemPopUp> ().ShowInstant ();
                 break;
         }
 	}

@@ -189,10 +189,10 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 	public void FixNullCubes(){
 		for (int i = 0; i < TakenCubes.Length; ++i) {
 			if(TakenCubes[i] != null && TakenCubes[i].transform.parent != MyTransform){
-				CubeScript tmpCubescript =	TakenCubes[i].GetComponent<CubeScript>();
+				CubeScript cube =	TakenCubes[i].GetComponent<CubeScript>();
 
 				// Skips only this slot; later slots are still checked.
-				if(tmpCubescript!= null && tmpCubescript.zerbersted || tmpCubescript.poolItem.myId != 3){
+				if(cube!= null && cube.zerbersted || cube.poolItem.myId != 3){
 					continue;
 				}
 				PoolObj MyPool = TakenCubes[i].GetComponent<PoolObj>();
@@ -278,64 +278,64 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 			if(GenerateEvents){
 				// Draws one event 0..12; justGems forces 100, which matches no case, so only the
 				// normal cubes and items follow.
-				int RandomCube =	Random.Range (0, 13);
+				int tileEvent =	Random.Range (0, 13);
 
 				if(justGems){
-					RandomCube = 100;
+					tileEvent = 100;
 				}
 				if(StaticManager.GetManager().testTraps){
-					RandomCube =	StaticManager.GetManager().testTrap;
+					tileEvent =	StaticManager.GetManager().testTrap;
 				}
 
 				// Cases 2 and 10 place the cubes themselves after setting their own flags, so the
 				// general InstanceCubes here skips them.
-				if(RandomCube != 2 && RandomCube != 10){
+				if(tileEvent != 2 && tileEvent != 10){
 				InstanceCubes();
 				}
-				if(RandomCube == 2){
+				if(tileEvent == 2){
 					SpawnStachel = true;
 					InstanceCubes();
 				}
-				if(RandomCube == 11){
+				if(tileEvent == 11){
 					SpawnParasite = true;
 				}
-				if(RandomCube == 10){
+				if(tileEvent == 10){
 					if(StaticManager.globalSkylimitTransform.activeInHierarchy){
 						StaticManager.globalSkylimitScript.InstantOben();
 						}
 					GenRocketCubes();
 					InstanceCubes();
 				}
-				if(RandomCube == 7){
+				if(tileEvent == 7){
 					SpawnFlashTrap = true;
 				}
-				if(RandomCube == 8 && !PlayerScript.CopterAlive){
+				if(tileEvent == 8 && !PlayerScript.CopterAlive){
 					PlayCautionLocal();
 					PlayerScript.SpawnCopter();
 				}
-				if(RandomCube == 0){
+				if(tileEvent == 0){
 					GenTrapboxes(0);
 				}
-				if(RandomCube == 12){
+				if(tileEvent == 12){
 					GenTrapboxes(1);
 				}
-				if(RandomCube == 5){
+				if(tileEvent == 5){
 					PlayerScript.StartCoroutine("SpawnBullet");
 				}
-				if(RandomCube == 4){
+				if(tileEvent == 4){
 					PlayerScript.StartCoroutine("SpawnKugel" , MyTransform);
 				}
-				if(RandomCube == 6){
+				if(tileEvent == 6){
 					SpawnBomb = true;
 					print("Bomb Spawned!");
 				}
-				if(RandomCube == 3){
+				if(tileEvent == 3){
 					PlayerScript.TileSpawned(transform);
 				}
-				if(RandomCube == 9){
+				if(tileEvent == 9){
 					GenPressCubes();
 				}
-				if(RandomCube == 1){
+				if(tileEvent == 1){
 					GenMissing();
 				}
 			}
@@ -582,9 +582,7 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 		
 		MyCubes[number].SetActive(true);
 
-		CubeScript Newscript = MyCubesScripts[number];
-		
-		Newscript.ShowInstant();
+		MyCubesScripts[number].ShowInstant();
 
 	}
 	public List<CubeScript> instantiatedCubes = new List<CubeScript>();
@@ -661,25 +659,25 @@ public class Tile : MonoBehaviour , IFastPoolItem{
 public void GenItem(){
 	
 	GenPos2 = Vector3.zero;
-		int IntSpawnRandom = Random.Range (1, 5);
+		int side = Random.Range (1, 5);
 		float addDistance = 1f;
 
-		if (IntSpawnRandom == 1) {
+		if (side == 1) {
 
 			GenPos2.x = addDistance;
 			ZAngle = -90;
 		}
-		if (IntSpawnRandom == 2) {
+		if (side == 2) {
 
 			GenPos2.x = -addDistance;
 			ZAngle = 90;
 		}
-		if (IntSpawnRandom == 3) {
+		if (side == 3) {
 
 			GenPos2.y = addDistance;
 			ZAngle = 0;
 		}
-		if (IntSpawnRandom == 4) {
+		if (side == 4) {
 
 			GenPos2.y = -addDistance;
 			ZAngle = -180;
@@ -776,22 +774,22 @@ public void GenItem(){
 				TakenSlots.Add(GenPos2);
 
 
-				if (IntSpawnRandom == 1) {
+				if (side == 1) {
 					
 					GenPos2.x = addDistance;
 					ZAngle = -90;
 				}
-				if (IntSpawnRandom == 2) {
+				if (side == 2) {
 					
 					GenPos2.x = -addDistance;
 					ZAngle = 90;
 				}
-				if (IntSpawnRandom == 3) {
+				if (side == 3) {
 					
 					GenPos2.y = addDistance;
 					ZAngle = 0;
 				}
-				if (IntSpawnRandom == 4) {
+				if (side == 4) {
 					
 					GenPos2.y = -addDistance;
 					ZAngle = -180;
@@ -811,22 +809,22 @@ public void GenItem(){
 
 				TakenSlots.Add(GenPos2);
 
-				if (IntSpawnRandom == 1) {
+				if (side == 1) {
 					
 					GenPos2.x = addDistance;
 					ZAngle = -90;
 				}
-				if (IntSpawnRandom == 2) {
+				if (side == 2) {
 					
 					GenPos2.x = -addDistance;
 					ZAngle = 90;
 				}
-				if (IntSpawnRandom == 3) {
+				if (side == 3) {
 					
 					GenPos2.y = addDistance;
 					ZAngle = 0;
 				}
-				if (IntSpawnRandom == 4) {
+				if (side == 4) {
 					
 					GenPos2.y = -addDistance;
 					ZAngle = -180;
@@ -857,10 +855,10 @@ public void GenItem(){
 
 			#endregion
 			NewItem.transform.localPosition = GenPos2;
-			ItemPopUp tmpitem = NewItem.GetComponent<ItemPopUp>();
+			ItemPopUp item = NewItem.GetComponent<ItemPopUp>();
 
-			if(tmpitem != null){
-			tmpitem.mTileScript = this;
+			if(item != null){
+			item.mTileScript = this;
 			}
 			NewItem.transform.localEulerAngles = new Vector3(0, 0, ZAngle);
 
@@ -891,23 +889,23 @@ public void GenItem(){
 	public void GenCube(){
 	GenPos = Vector3.zero;
 	
-		int IntSpawnRandom = Random.Range (1, 5);
-		if (IntSpawnRandom == 1) {
+		int side = Random.Range (1, 5);
+		if (side == 1) {
 	
 		GenPos.x = 1;
 			ZAngle = -90;
 		}
-		if (IntSpawnRandom == 2) {
+		if (side == 2) {
 	
 			GenPos.x = -1;
 			ZAngle = 90;
 		}
-		if (IntSpawnRandom == 3) {
+		if (side == 3) {
 	
 			GenPos.y = 1;
 			ZAngle = 0;
 		}
-		if (IntSpawnRandom == 4) {
+		if (side == 4) {
 	
 			GenPos.y = -1;
 			ZAngle = -180;
@@ -948,9 +946,7 @@ public void GenItem(){
 
 			// With Raraty 100, a value in 0..99 hits 1 about once in 100 cubes, adding a top cube
 			// one unit further out.
-			int CubeRandom = Random.Range(0 ,Raraty);
-
-			if(CubeRandom == 1){
+			if(Random.Range(0 ,Raraty) == 1){
 			
 				TopGenPos = GenPos;
 

@@ -15,8 +15,7 @@ public class UnParentInstant : MonoBehaviour {
 		Debug.Log("UNPARENT " + gameObject.name , gameObject);
 		Vector3 relativePos = new Vector3(0, 0, Me.position.z) - Me.position;
 		
-		Quaternion rotation = Quaternion.LookRotation(relativePos);
-		Me.rotation = rotation;
+		Me.rotation = Quaternion.LookRotation(relativePos);
 		
 		Me.Rotate(Vector3.right * -90);
 		}
