@@ -21,7 +21,7 @@ public class EndScreenServer : MonoBehaviour
 	public UILabel[] StockLabels;
 	public AudioClip SwipeSound;
 	public Animator PlayerAnimator;
-	public UnityEngine.Color ColorNormal;
+	public Color ColorNormal;
 	public UIButton[] ButtonScripts;
 	public GameObject[] Menu_Buttons;
 	public UILabel Menu_TotalMoney;
@@ -41,7 +41,7 @@ public class EndScreenServer : MonoBehaviour
 	public TweenColor TressorLabel_TweenColor;
 	public UILabel TressorLabel_UILabel;
 	public GameObject More;
-	public UnityEngine.Color Green;
+	public Color Green;
 	public TweenScale[] Slot_TweenScales;
 	public TweenScale[] SlotName_TweenScales;
 	public TweenScale[] SlotPrice_TweenScales;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Google admob bridge. Wrapper class to manage all Google mobile Ads
@@ -36,17 +37,17 @@ public class GoogleAdmobBridge_My : MonoBehaviour
 
     void OnEnable()
     {
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
 
  
 
-    private void SceneManager_sceneLoaded(UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
       
         // Each load of MainGame counts as a replay. When the count reaches the configured limit,
         // the next ShowAd may display, and the count resets.
-        if (arg0.name == "MainGame" && Configuration.showAdAfterReplay)
+        if (scene.name == "MainGame" && Configuration.showAdAfterReplay)
         {
             LoadAd();
             replayCounter++;
@@ -101,7 +102,7 @@ public class GoogleAdmobBridge_My : MonoBehaviour
     {
         // Handlers are detached only from the current interstitial.
         UnSubscribeAdEvents();
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
     }
 
     /// <summary>

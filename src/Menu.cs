@@ -103,7 +103,7 @@ public class Menu : MonoBehaviour {
 	{
 		// The bar shows the fraction of the old record reached, e.g. 30 gems against 120 gives
 		// 0.25.
-		TrophyProgress.value = (float)Gamas/ (float)Mathf.Max(OldHighScore, 1);
+		TrophyProgress.value = (float)Gamas/ Mathf.Max(OldHighScore, 1);
 		if (!HighScoreNoteShowed) 
 		{
 			if (OldHighScore != 0)

@@ -55,23 +55,20 @@ public class NGUIControlls : MonoBehaviour {
 	float start = 0;
 	float end = 1;
 	bool ready = true;
-	float lenght = 0.5f;
+	float length = 0.5f;
 
 	IEnumerator loopFade()
 	{
 		ready = false;
-		// i advances by unscaled frame time over lenght, so one fade takes 0.5 s and still runs
+		// i advances by unscaled frame time over length, so one fade takes 0.5 s and still runs
 		// while timeScale is 0.
-		for (float i = 0; i <= 1; i += Time.unscaledDeltaTime * (1.0f / lenght)) 
+		for (float i = 0; i <= 1; i += Time.unscaledDeltaTime * (1.0f / length)) 
 		{
 			loadingSprite.alpha = Mathf.Lerp(start, end, i);
 			yield return new WaitForEndOfFrame ();
 		}
 		// Swaps the endpoints so the next call fades the other way.
-		float startTemp = start;
-		float endTemp = end;
-		end = startTemp;
-		start = endTemp;
+		(start, end) = (end, start);
 		ready = true;
 	}
 

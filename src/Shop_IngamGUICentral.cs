@@ -240,13 +240,13 @@ public class Shop_IngamGUICentral : MonoBehaviour {
 						
 						ItemStock[SelectedItem]--;
 						
-						Transform NewOne1 = (Transform)Instantiate(Minus1.transform);
+						Transform minusOne = Instantiate(Minus1.transform);
 						
-						NewOne1.parent = Minus1Parent;
+						minusOne.parent = Minus1Parent;
 						
-						NewOne1.localPosition = Vector3.zero;
+						minusOne.localPosition = Vector3.zero;
 						
-						NewOne1.localScale = new Vector3(1f, 1f, 1f);
+						minusOne.localScale = new Vector3(1f, 1f, 1f);
 						
 						AbziehColorTween.to = Color.red;
 						AbziehColorTween.ResetToBeginning();

@@ -30,7 +30,7 @@ public class SkyLimit : MonoBehaviour {
 		while (i <= 1.0f) {
 			YPos = Mathf.Lerp (start, end, i);
 			yield return new WaitForEndOfFrame ();
-			i += Time.deltaTime * (1.0f / (float)length);
+			i += Time.deltaTime * (1.0f / length);
 		}
 		YPos = end;
 	}

@@ -349,8 +349,7 @@ public class StaticManager : MonoBehaviour
 
     public void SetTrapUI()
     {
-        int ID = popUpList.items.IndexOf(popUpList.value);
-        SetTrap(ID);
+        SetTrap(popUpList.items.IndexOf(popUpList.value));
     }
 
     public void ResetPlayerPrefsUI()

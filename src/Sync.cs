@@ -4,6 +4,7 @@ using SimpleJSON;
 using System;
 using System.Net;
 using System.IO;
+using UnityEngine.SceneManagement;
 
 public class Sync : MonoBehaviour {
 	public static bool isTest;
@@ -30,15 +31,15 @@ public class Sync : MonoBehaviour {
 	}
     void OnEnable()
     {
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
-    void SceneManager_sceneLoaded(UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode arg1)
+    void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
         StartCoroutine(SyncCoroutine());
     }
     void OnDisable()
     {
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
     }
 	IEnumerator SyncCoroutine()
 	{
