@@ -232,17 +232,17 @@ public class AnimationEvents : MonoBehaviour {
 
 	public void ReplaceWithTrapBox()
 	{
-		GameObject tempBox = StaticManager.realRobotPool.FastInstantiate(Vector3.zero,Quaternion.identity,MyCubeScript.MainObject);
-		tempBox.transform.parent = MyCubeScript.MainObject;
-		tempBox.transform.localPosition = MainObject.transform.localPosition;
-		tempBox.transform.localRotation = MainObject.transform.localRotation;
-		tempBox.GetComponent<CubeScript>().MainObject = MyCubeScript.MainObject;
-		tempBox.GetComponent<CubeScript>().SavedPos = MainObject.transform.localPosition;
-		tempBox.GetComponent<CubeScript>().SavedRot = MainObject.transform.localEulerAngles;
+		GameObject robot = StaticManager.realRobotPool.FastInstantiate(Vector3.zero,Quaternion.identity,MyCubeScript.MainObject);
+		robot.transform.parent = MyCubeScript.MainObject;
+		robot.transform.localPosition = MainObject.transform.localPosition;
+		robot.transform.localRotation = MainObject.transform.localRotation;
+		robot.GetComponent<CubeScript>().MainObject = MyCubeScript.MainObject;
+		robot.GetComponent<CubeScript>().SavedPos = MainObject.transform.localPosition;
+		robot.GetComponent<CubeScript>().SavedRot = MainObject.transform.localEulerAngles;
 
 		// The parent was only needed to place the box relative to the cube's MainObject. Detaching
 		// keeps that world pose.
-		tempBox.transform.parent = null;
+		robot.transform.parent = null;
 
 		StaticManager.TryToDestroy(MainObject,poolItem.myId);
 	}
@@ -250,13 +250,13 @@ public class AnimationEvents : MonoBehaviour {
 	public void ReplaceWithRealCube()
 	{
 		if (CanReplaceWithRealCube) {
-			GameObject tempBox = StaticManager.fakeCubePool.FastInstantiate(MainObject.transform.position,Quaternion.identity,null);
-			tempBox.transform.parent = MyCubeScript.MainObject;
+			GameObject fakeCube = StaticManager.fakeCubePool.FastInstantiate(MainObject.transform.position,Quaternion.identity,null);
+			fakeCube.transform.parent = MyCubeScript.MainObject;
 			// Uses the position saved on the cube's script, relative to its MainObject, rather
 			// than the current pose.
-			tempBox.transform.localPosition = MyCubeScript.SavedPos;
-			tempBox.transform.rotation = StaticManager.globalTestCube.rotation;
-			tempBox.GetComponent<CubeScript> ().ShowInstant();
+			fakeCube.transform.localPosition = MyCubeScript.SavedPos;
+			fakeCube.transform.rotation = StaticManager.globalTestCube.rotation;
+			fakeCube.GetComponent<CubeScript> ().ShowInstant();
 
 			StaticManager.TryToDestroy (MainObject, poolItem.myId);
 		}
